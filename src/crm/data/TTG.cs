@@ -1,0 +1,13 @@
+using Newtonsoft.Json;
+
+namespace VetDesktop.crm.data
+{
+	/// <summary>
+	/// This holds a single string value sent under the JSON key "v".
+	/// </summary>
+	internal class TTG
+	{
+		[JsonProperty(PropertyName = "v")]
+		public string Value { get; set; }
+	}
+}

@@ -1,0 +1,31 @@
+using System.Windows;
+
+namespace VetDesktop.crm.dialogs
+{
+    /// <summary>
+    /// Interaction logic for ChooseContractDialog.xaml
+    /// </summary>
+    public partial class ChooseContractDialog : Window
+    {
+        public ChooseContractDialog()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Yes returns true from ShowDialog and No returns false.
+        /// </summary>
+        private void BtnDialogYesClickAsync(object sender, RoutedEventArgs e)
+        {
+            DialogResult = true;
+            Close();
+        }
+
+        private void BtnDialogNoClickAsync(object sender, RoutedEventArgs e)
+        {
+            DialogResult = false;
+            Close();
+        }
+    }
+
+}
