@@ -47,9 +47,9 @@ public partial class AuthPage : Page
                 // message.
                 if (session.Alive && session.Token.Length > 0)
                 {
-                    // An already loaded user is kept. The session is stored only after the user
-                    // lookup returns, and a failure there goes to the catch.
-                    if (VetService.User == null)
+                    // A user already loaded for this account is kept. The session is stored only
+                    // after the user lookup returns, and a failure there goes to the catch.
+                    if (VetService.User?.Id != session.Owner)
                     {
                         VetService.User = await VetService.Instance.GetUserByID(session.Owner, session.Token);
                     }

@@ -68,7 +68,7 @@ public partial class RegistrationPage : Page
                     // A session counts only when it is alive and has a non-empty token.
                     if (session.Alive && session.Token.Length > 0)
                     {
-                        if (VetService.User == null)
+                        if (VetService.User?.Id != session.Owner)
                         {
                             VetService.User = await VetService.Instance.GetUserByID(session.Owner, session.Token);
                         }
