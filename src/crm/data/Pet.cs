@@ -177,9 +177,9 @@ namespace VetDesktop.crm.data
 
                 return string.Format("{0} {1} {2} {3}", 
                     (ageTime.Year - 1), 
-                    utils.TextUtils.GetDeclension(ageTime.Year - 1, yearNominative, yearGenitive, yearPlural),
+                    VetDesktop.utils.TextUtils.GetDeclension(ageTime.Year - 1, yearNominative, yearGenitive, yearPlural),
                     (ageTime.Month - 1),
-                    utils.TextUtils.GetDeclension(ageTime.Month - 1, monthNominative, monthGenitive, monthPlural));
+                    VetDesktop.utils.TextUtils.GetDeclension(ageTime.Month - 1, monthNominative, monthGenitive, monthPlural));
             }
         }
         public int AgeYear
