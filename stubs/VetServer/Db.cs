@@ -4,8 +4,9 @@ namespace VetServer;
 
 /// <summary>
 /// What the server keeps: records as the JSON objects the client sends and reads, one lock for all.
+/// Each area of the API keeps its records in its own part of this class.
 /// </summary>
-public class Db
+public partial class Db
 {
     public readonly object Lock = new();
     public readonly string Secret;
