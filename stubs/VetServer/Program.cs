@@ -40,6 +40,7 @@ public static class Program
             return await next(context);
         });
 
+        Files.Map(app.MapGroup(""), db);
         Users.Map(open, api, db);
         return app;
     }
