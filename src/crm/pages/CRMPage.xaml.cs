@@ -862,6 +862,8 @@ namespace VetDesktop.crm.pages
                     var standartMonitorigDialog = new StandartMonitorigDialog(monitor, fullname, email, nickname, kind);
                     standartMonitorigDialog.ShowDialog();
                 }
+                else if (monitoring[0].Kind == 0)
+                    new MonitoringDialog(monitoring[0], fullname, email, nickname, kind).ShowDialog();
                 else
                 {
                     var standartMonitorigDialog = new StandartMonitorigDialog(monitoring[0], fullname, email, nickname, kind);

@@ -11,6 +11,7 @@ using Window = System.Windows.Window;
 using Style = System.Windows.Style;
 using TextBox = System.Windows.Controls.TextBox;
 using Monitor = VetDesktop.monitoring.data.Monitor;
+using Range = Microsoft.Office.Interop.Excel.Range;
 
 namespace VetDesktop.monitoring.dialogs
 {
@@ -315,7 +316,7 @@ namespace VetDesktop.monitoring.dialogs
 
                             // Subject and body go into the mailto link without URL encoding. The
                             // body uses <br> for line breaks.
-                            System.Diagnostics.Process.Start(string.Format("mailto:{0}?subject={1}&body={2}", Email, subject, body));
+                            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(string.Format("mailto:{0}?subject={1}&body={2}", Email, subject, body)) { UseShellExecute = true });
                         }
                     }
                 }
@@ -326,9 +327,9 @@ namespace VetDesktop.monitoring.dialogs
             }
             catch (Exception ex)
             {
-                // Errors are reported and the code then falls through, so the spinners below are
-                // reset on both success and failure.
-                ErrorsUtils.HandleError(ex, Window.GetWindow(this));
+                // Errors are reported on the UI thread and the code then falls through, so the
+                // spinners below are reset on both success and failure.
+                this.Dispatcher.Invoke(() => ErrorsUtils.HandleError(ex, Window.GetWindow(this)));
             }
             // This mirrors the first Dispatcher block and restores the icons and button for the
             // chosen path.
