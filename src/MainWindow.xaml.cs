@@ -1,6 +1,8 @@
 using System;
 using System.Windows;
 using VetDesktop.api;
+using VetDesktop.service.data;
+using VetDesktop.service.pages;
 using VetDesktop.user.dialogs;
 using VetDesktop.utils;
 
@@ -37,6 +39,14 @@ namespace VetDesktop
             {
                 UserUpdated();
             }
+        }
+
+        /// <summary>
+        /// Передаёт изменённую услугу странице услуг, которую сейчас показывает ServiceFrame.
+        /// </summary>
+        public void UpdateService(Service service, int position)
+        {
+            ((ServicePage)ServiceFrame.Content).UpdateService(service, position);
         }
 
         private void OnSignOutClick(object sender, RoutedEventArgs e)

@@ -42,6 +42,8 @@ public static class Program
 
         Files.Map(app.MapGroup(""), db);
         Users.Map(open, api, db);
+        Storage.Map(api, db);
+        Services.Map(api, db);
         return app;
     }
 }

@@ -33,13 +33,14 @@ namespace VetDesktop.Tests
         }
 
         /// <summary>
-        /// Registers a new account and signs it in as the sign-in page does.
+        /// Registers a new account (or signs in to one registered before) as the sign-in page does.
         /// </summary>
         public static User SignIn(string email = null)
         {
             _ = Db;
             email ??= Guid.NewGuid().ToString("N") + "@clinic.test";
             var session = VetService.Instance.CreateUser(Secret, new User("Иван", "Петров", "Сергеевич", email, "password1")).Result;
+            if (!session.Alive) session = VetService.Instance.Auth(email, "password1").Result;
             VetService.User = VetService.Instance.GetUserByID(session.Owner, session.Token).Result;
             VetService.Session = session;
             return VetService.User;

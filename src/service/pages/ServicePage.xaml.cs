@@ -12,7 +12,6 @@ using VetDesktop.api;
 using VetDesktop.service.data;
 using VetDesktop.service.dialogs;
 using VetDesktop.utils;
-using VetDesktop.vaccine.models;
 using Application = Microsoft.Office.Interop.Excel.Application;
 using ProgressBar = System.Windows.Controls.ProgressBar;
 using Button = System.Windows.Controls.Button;

@@ -410,18 +410,19 @@ public partial class StoragePage
     {
         try
         {
+            var storageInfoMode = false;
             Dispatcher.Invoke(() =>
             {
                 ExportToExcelImage.Visibility = Visibility.Collapsed;
                 ExportToExcelLoading.Visibility = Visibility.Visible;
                 ExportToExcelButton.IsEnabled = false;
+                storageInfoMode = IsStorageInfoMode();
             });
 
 
-            // Starts Excel by its COM class ID. This fails if Excel is not installed, and the
-            // catch below then reports the error.
-            var xlApp = (Application)Activator.CreateInstance(
-                Marshal.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")))!;
+            // Starts Excel. This fails if Excel is not available, and the catch below then
+            // reports the error.
+            var xlApp = new Application();
 
             var xlWorkBook = xlApp.Workbooks.Add(Type.Missing);
             // Excel sheets and cells start at 1. Row 1 holds the headers and data starts at row 2,
@@ -441,10 +442,10 @@ public partial class StoragePage
             xlWorkSheet.Cells[1, 8].Font.Bold = true;
             xlWorkSheet.Cells[1, 9].Font.Bold = true;
 
-            // The view is checked on the worker thread, and the Storage or StorageInfo collections
-            // are read there as well. The view that was visible when the export ran decides which
-            // sheet layout is written.
-            if (IsStorageInfoMode())
+            // The view is checked on the UI thread above, before Excel starts; the Storage or
+            // StorageInfo collections are read here on the worker thread. The view that was visible
+            // when the export ran decides which sheet layout is written.
+            if (storageInfoMode)
             {
                 xlWorkSheet.Cells[1, 1] = "#";
                 xlWorkSheet.Cells[1, 2] = "Наименование";
