@@ -43,6 +43,8 @@ public static class Program
         Files.Map(app.MapGroup(""), db);
         Users.Map(open, api, db);
         Monitoring.Map(api, db);
+        Storage.Map(api, db);
+        Services.Map(api, db);
         return app;
     }
 }
