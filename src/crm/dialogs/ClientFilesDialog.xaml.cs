@@ -92,7 +92,7 @@ namespace VetDesktop.crm.dialogs
             {
                 // A download link is fileWebPage + Path + escaped Name. Copying and e-mail build
                 // links the same way, so all three must stay in step.
-                System.Diagnostics.Process.Start(VetService.fileWebPage + file.Path + Uri.EscapeUriString(file.Name));
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(VetService.fileWebPage + file.Path + Uri.EscapeUriString(file.Name)) { UseShellExecute = true });
             }
         }
 
@@ -126,7 +126,7 @@ namespace VetDesktop.crm.dialogs
                     string body = $"{Client.Fullname}<br><br>Высылаем Вам файлы исследований.<br>Документы доступны по ссылкам в течении месяца: <br><br>{linkOfFiles}<br><br>Подписывайтесь на наши страницы в соц сетях:<br>ВКонтакте: https://vk.com/sampleclinic";
                     // Opens the default mail handler; the subject and body go into the mailto URI
                     // exactly as built above.
-                    System.Diagnostics.Process.Start($"mailto:{Client.Email}?subject={subject}&body={body}");
+                    System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo($"mailto:{Client.Email}?subject={subject}&body={body}") { UseShellExecute = true });
                 }
             }
         }

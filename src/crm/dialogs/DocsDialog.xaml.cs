@@ -118,7 +118,7 @@ namespace VetDesktop.crm.dialogs
                 document.Close();
 
                 // Opens the filled document with the application associated with .docx.
-                System.Diagnostics.Process.Start(newFile);
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(newFile) { UseShellExecute = true });
             }
             catch (Exception ex)
             {

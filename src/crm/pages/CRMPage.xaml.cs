@@ -956,7 +956,7 @@ namespace VetDesktop.crm.pages
                     result = result.Replace(" ", "_").Replace(":", "");
                     document.SaveToFile(result, FileFormat.Docx);
                     document.Close();
-                    Process.Start(result);
+                    Process.Start(new ProcessStartInfo(result) { UseShellExecute = true });
                 }
                 catch (Exception ex)
                 {
