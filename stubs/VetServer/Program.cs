@@ -45,6 +45,7 @@ public static class Program
         Monitoring.Map(api, db);
         Storage.Map(api, db);
         Services.Map(api, db);
+        Uploads.Map(api, db);
         return app;
     }
 }
