@@ -4,7 +4,6 @@ using System.Windows;
 using VetDesktop.api;
 using VetDesktop.crm.data;
 using VetDesktop.data;
-using VetDesktop.desktop.core;
 using VetDesktop.scheduler.data;
 using VetDesktop.scheduler.helpers;
 using VetDesktop.scheduler.models;

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using VetDesktop.api;
 using VetDesktop.data;
-using VetDesktop.desktop.core;
 using VetDesktop.scheduler.helpers;
 using VetDesktop.scheduler.models;
 using VetDesktop.utils;

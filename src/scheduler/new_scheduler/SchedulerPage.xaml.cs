@@ -11,7 +11,6 @@ using VetDesktop.data;
 using VetDesktop.db;
 using VetDesktop.dialogs;
 using VetDesktop.monitoring.data;
-using VetDesktop.monitoring.windows;
 using VetDesktop.scheduler.data;
 using VetDesktop.scheduler.windows;
 using VetDesktop.utils;
