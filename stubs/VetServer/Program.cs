@@ -46,6 +46,7 @@ public static class Program
         Storage.Map(api, db);
         Services.Map(api, db);
         Uploads.Map(api, db);
+        Scheduler.Map(api, db);
         return app;
     }
 }
