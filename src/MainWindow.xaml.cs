@@ -1,6 +1,9 @@
 using System;
 using System.Windows;
 using VetDesktop.api;
+using VetDesktop.crm.data;
+using VetDesktop.payment;
+using VetDesktop.payment.data;
 using VetDesktop.user.dialogs;
 using VetDesktop.utils;
 
@@ -9,7 +12,7 @@ namespace VetDesktop
     /// <summary>
     /// Главное окно: рабочие разделы, профиль и выход.
     /// </summary>
-    public partial class MainWindow : Window, UserHandler
+    public partial class MainWindow : Window, UserHandler, PaymentHandler
     {
         public MainWindow()
         {
@@ -29,6 +32,28 @@ namespace VetDesktop
         public void UserUpdated()
         {
             UserLabel.Content = VetService.User.FullFullname;
+        }
+
+        /// <summary>
+        /// Shows the clients' tab with the client's card open (from the event dialog).
+        /// </summary>
+        public void ShowClient(Client client)
+        {
+            Tabs.SelectedIndex = 0;
+            CrmPage.ShowClientAsync(client.ClientId);
+        }
+
+        /// <summary>
+        /// The payment window reports to its owner, this window; the payments are the CRM page's.
+        /// </summary>
+        public void UpdatePayment(Payment payment, int position)
+        {
+            CrmPage.UpdatePayment(payment, position);
+        }
+
+        public int AddPayment(Payment payment)
+        {
+            return CrmPage.AddPayment(payment);
         }
 
         private void OnProfileClick(object sender, RoutedEventArgs e)

@@ -34,6 +34,20 @@ namespace System.Windows
 
         public object FindResource(object key) => resources[(string)key];
     }
+
+    public class Window { }
+
+    public enum MessageBoxButton { OK }
+
+    public enum MessageBoxImage { Error }
+
+    /// <summary>ErrorsUtils shows errors here; a test has no one to show them to.</summary>
+    public static class MessageBox
+    {
+        public static void Show(string text, string caption, MessageBoxButton button, MessageBoxImage icon) { }
+
+        public static void Show(Window owner, string text, string caption, MessageBoxButton button, MessageBoxImage icon) { }
+    }
 }
 
 namespace System.Windows.Media

@@ -1,4 +1,5 @@
 using Newtonsoft.Json;
+using System;
 using System.Collections.ObjectModel;
 
 namespace VetDesktop.crm.data
@@ -6,7 +7,7 @@ namespace VetDesktop.crm.data
     /// <summary>
     /// Клиент - владелец животных.
     /// </summary>
-    public class Client
+    public class Client : ICloneable
     {
         /// <summary>
         /// Идентификатор клиента.
@@ -118,5 +119,10 @@ namespace VetDesktop.crm.data
             Birthday = birthday;
             Sex = sex;
         }
+
+        /// <summary>
+        /// Создает поверхностную копию клиента.
+        /// </summary>
+        public object Clone() => MemberwiseClone();
     }
 }

@@ -420,7 +420,7 @@ namespace VetDesktop.crm.pages
             Client client = GetSelectedClient();
             if (client == null) return;
             var dialog = new ClientAddressUpdateDialog(client);
-            dialog.ShowDialog();
+            if (dialog.ShowDialog() == true) ((CRMTabsViewModel.Item)TabControl.SelectedItem).UpdateClient(client);
         }
 
         private void OnClientPassportUpdate(object sender, EventArgs e)
@@ -428,7 +428,7 @@ namespace VetDesktop.crm.pages
             Client client = GetSelectedClient();
             if (client == null) return;
             var dialog = new ClientPassportUpdateDialog(client);
-            dialog.ShowDialog();
+            if (dialog.ShowDialog() == true) ((CRMTabsViewModel.Item)TabControl.SelectedItem).UpdateClient(client);
         }
 
         private void OnAddSchedulerEventClick(object sender, EventArgs e)
