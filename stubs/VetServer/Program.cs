@@ -47,6 +47,7 @@ public static class Program
         Services.Map(api, db);
         Uploads.Map(api, db);
         Scheduler.Map(api, db);
+        Crm.Map(api, db);
         return app;
     }
 }
