@@ -117,8 +117,7 @@ namespace VetDesktop.crm.data
 
 
         /// <summary>
-        /// This is a field-by-field copy. DentistryVisit is not copied, so the copy leaves it null.
-        /// A null source gives an empty visit with Id 0.
+        /// This is a field-by-field copy. A null source gives an empty visit with Id 0.
         /// </summary>
         public Visit(Visit visit)
         {
@@ -134,6 +133,7 @@ namespace VetDesktop.crm.data
                 Anamnesis = visit.Anamnesis;
                 GeneralClinicalExamination = visit.GeneralClinicalExamination;
                 ClinicalDiagnosis = visit.ClinicalDiagnosis;
+                DentistryVisit = visit.DentistryVisit;
                 DifferentialDiagnoses = visit.DifferentialDiagnoses;
                 AccompanyingIllnesses = visit.AccompanyingIllnesses;
                 AdditionalResearch = visit.AdditionalResearch;

@@ -766,6 +766,7 @@ namespace VetDesktop.crm.models {
                 else if (value == null || value.Length == 0) {
                     BloodChemistry.Creatinine = null;
                     creatinine = null;
+                    if (IsBloodChemistry) Content = string.Empty;
                     NotifyPropertyChanged("Creatinine");
                 }
             }
@@ -796,6 +797,7 @@ namespace VetDesktop.crm.models {
                 else if (value == null || value.Length == 0) {
                     BloodChemistry.Urea = null;
                     urea = null;
+                    if (IsBloodChemistry) Content = string.Empty;
                     NotifyPropertyChanged("Urea");
                 }
             }
@@ -826,6 +828,7 @@ namespace VetDesktop.crm.models {
                 else if (value == null || value.Length == 0) {
                     BloodChemistry.Bilirubin = null;
                     bilirubin = null;
+                    if (IsBloodChemistry) Content = string.Empty;
                     NotifyPropertyChanged("Bilirubin");
                 }
             }
@@ -856,6 +859,7 @@ namespace VetDesktop.crm.models {
                 else if (value == null || value.Length == 0) {
                     BloodChemistry.AcAT = null;
                     acat = null;
+                    if (IsBloodChemistry) Content = string.Empty;
                     NotifyPropertyChanged("AcAT");
                 }
             }
@@ -886,6 +890,7 @@ namespace VetDesktop.crm.models {
                 else if (value == null || value.Length == 0) {
                     BloodChemistry.AlAT = null;
                     alat = null;
+                    if (IsBloodChemistry) Content = string.Empty;
                     NotifyPropertyChanged("AlAT");
                 }
             }
@@ -916,6 +921,7 @@ namespace VetDesktop.crm.models {
                 else if (value == null || value.Length == 0) {
                     BloodChemistry.GGT = null;
                     ggt = null;
+                    if (IsBloodChemistry) Content = string.Empty;
                     NotifyPropertyChanged("GGT");
                 }
             }
@@ -947,6 +953,7 @@ namespace VetDesktop.crm.models {
                 else if (value == null || value.Length == 0) {
                     BloodChemistry.Protein = null;
                     protein = null;
+                    if (IsBloodChemistry) Content = string.Empty;
                     NotifyPropertyChanged("Protein");
                 }
             }
@@ -977,6 +984,7 @@ namespace VetDesktop.crm.models {
                 else if (value == null || value.Length == 0) {
                     BloodChemistry.Albumen = null;
                     albumen = null;
+                    if (IsBloodChemistry) Content = string.Empty;
                     NotifyPropertyChanged("Albumen");
                 }
             }
@@ -1008,6 +1016,7 @@ namespace VetDesktop.crm.models {
                 else if (value == null || value.Length == 0) {
                     BloodChemistry.Glucose = null;
                     glucose = null;
+                    if (IsBloodChemistry) Content = string.Empty;
                     NotifyPropertyChanged("Glucose");
                 }
             }
@@ -1042,6 +1051,7 @@ namespace VetDesktop.crm.models {
                 else if (value == null || value.Length == 0) {
                     BloodChemistry.AlkalinePhosphatase = null;
                     alkalinePhoshatase = null;
+                    if (IsBloodChemistry) Content = string.Empty;
                     NotifyPropertyChanged("AlkalinePhosphatase");
                 }
             }
@@ -1072,6 +1082,7 @@ namespace VetDesktop.crm.models {
                 else if (value == null || value.Length == 0) {
                     BloodChemistry.Phosphorus = null;
                     phosphorus = null;
+                    if (IsBloodChemistry) Content = string.Empty;
                     NotifyPropertyChanged("Phosphorus");
                 }
             }
@@ -1110,6 +1121,7 @@ namespace VetDesktop.crm.models {
                 else if (value == null || value.Length == 0) {
                     ClinicalBloodTest.RВС = null;
                     rbc = null;
+                    if (IsClinicalBloodTest) Content = string.Empty;
                     NotifyPropertyChanged("RВС");
                 }
             }
@@ -1140,6 +1152,7 @@ namespace VetDesktop.crm.models {
                 else if (value == null || value.Length == 0) {
                     ClinicalBloodTest.НGВ = null;
                     hgb = null;
+                    if (IsClinicalBloodTest) Content = string.Empty;
                     NotifyPropertyChanged("НGВ");
                 }
             }
@@ -1171,6 +1184,7 @@ namespace VetDesktop.crm.models {
                 else if (value == null || value.Length == 0) {
                     ClinicalBloodTest.НСТ = null;
                     hct = null;
+                    if (IsClinicalBloodTest) Content = string.Empty;
                     NotifyPropertyChanged("НСТ");
                 }
             }
@@ -1202,6 +1216,7 @@ namespace VetDesktop.crm.models {
                 else if (value == null || value.Length == 0) {
                     ClinicalBloodTest.МСV = null;
                     mcv = null;
+                    if (IsClinicalBloodTest) Content = string.Empty;
                     NotifyPropertyChanged("МСV");
                 }
             }
@@ -1233,6 +1248,7 @@ namespace VetDesktop.crm.models {
                 else if (value == null || value.Length == 0) {
                     ClinicalBloodTest.МСН = null;
                     mch = null;
+                    if (IsClinicalBloodTest) Content = string.Empty;
                     NotifyPropertyChanged("МСН");
                 }
             }
@@ -1264,6 +1280,7 @@ namespace VetDesktop.crm.models {
                 else if (value == null || value.Length == 0) {
                     ClinicalBloodTest.МСНС = null;
                     mchc = null;
+                    if (IsClinicalBloodTest) Content = string.Empty;
                     NotifyPropertyChanged("МСНС");
                 }
             }
@@ -1294,6 +1311,7 @@ namespace VetDesktop.crm.models {
                 else if (value == null || value.Length == 0) {
                     ClinicalBloodTest.RDW = null;
                     rdw = null;
+                    if (IsClinicalBloodTest) Content = string.Empty;
                     NotifyPropertyChanged("RDW");
                 }
             }
@@ -1325,6 +1343,7 @@ namespace VetDesktop.crm.models {
                 else if (value == null || value.Length == 0) {
                     ClinicalBloodTest.WВС = null;
                     wbc = null;
+                    if (IsClinicalBloodTest) Content = string.Empty;
                     NotifyPropertyChanged("WВС");
                 }
             }
@@ -1355,6 +1374,7 @@ namespace VetDesktop.crm.models {
                 else if (value == null || value.Length == 0) {
                     ClinicalBloodTest.Lymph = null;
                     lymph = null;
+                    if (IsClinicalBloodTest) Content = string.Empty;
                     NotifyPropertyChanged("Lymph");
                 }
             }
@@ -1385,6 +1405,7 @@ namespace VetDesktop.crm.models {
                 else if (value == null || value.Length == 0) {
                     ClinicalBloodTest.Mon = null;
                     mon = null;
+                    if (IsClinicalBloodTest) Content = string.Empty;
                     NotifyPropertyChanged("Mon");
                 }
             }
@@ -1415,6 +1436,7 @@ namespace VetDesktop.crm.models {
                 else if (value == null || value.Length == 0) {
                     ClinicalBloodTest.Gran = null;
                     gran = null;
+                    if (IsClinicalBloodTest) Content = string.Empty;
                     NotifyPropertyChanged("Gran");
                 }
             }
@@ -1446,6 +1468,7 @@ namespace VetDesktop.crm.models {
                 else if (value == null || value.Length == 0) {
                     ClinicalBloodTest.Lymphocyte = null;
                     lymphocyte = null;
+                    if (IsClinicalBloodTest) Content = string.Empty;
                     NotifyPropertyChanged("Lymphocyte");
                 }
             }
@@ -1476,6 +1499,7 @@ namespace VetDesktop.crm.models {
                 else if (value == null || value.Length == 0) {
                     ClinicalBloodTest.Monocyte = null;
                     monocyte = null;
+                    if (IsClinicalBloodTest) Content = string.Empty;
                     NotifyPropertyChanged("Monocyte");
                 }
             }
@@ -1506,6 +1530,7 @@ namespace VetDesktop.crm.models {
                 else if (value == null || value.Length == 0) {
                     ClinicalBloodTest.Granulocytes = null;
                     granulocytes = null;
+                    if (IsClinicalBloodTest) Content = string.Empty;
                     NotifyPropertyChanged("Granulocytes");
                 }
             }
@@ -1537,6 +1562,7 @@ namespace VetDesktop.crm.models {
                 else if (value == null || value.Length == 0) {
                     ClinicalBloodTest.PLT = null;
                     plt = null;
+                    if (IsClinicalBloodTest) Content = string.Empty;
                     NotifyPropertyChanged("PLT");
                 }
             }
@@ -1567,6 +1593,7 @@ namespace VetDesktop.crm.models {
                 else if (value == null || value.Length == 0) {
                     ClinicalBloodTest.MPV = null;
                     mpv = null;
+                    if (IsClinicalBloodTest) Content = string.Empty;
                     NotifyPropertyChanged("MPV");
                 }
             }
@@ -1597,6 +1624,7 @@ namespace VetDesktop.crm.models {
                 else if (value == null || value.Length == 0) {
                     ClinicalBloodTest.PDV = null;
                     pdv = null;
+                    if (IsClinicalBloodTest) Content = string.Empty;
                     NotifyPropertyChanged("PDV");
                 }
             }
@@ -1627,6 +1655,7 @@ namespace VetDesktop.crm.models {
                 else if (value == null || value.Length == 0) {
                     ClinicalBloodTest.PCT = null;
                     pct = null;
+                    if (IsClinicalBloodTest) Content = string.Empty;
                     NotifyPropertyChanged("PCT");
                 }
             }
@@ -1657,6 +1686,7 @@ namespace VetDesktop.crm.models {
                 else if (value == null || value.Length == 0) {
                     ClinicalBloodTest.Eos = null;
                     eos = null;
+                    if (IsClinicalBloodTest) Content = string.Empty;
                     NotifyPropertyChanged("Eos");
                 }
             }
