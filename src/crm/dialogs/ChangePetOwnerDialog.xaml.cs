@@ -1,6 +1,5 @@
 using System;
 using System.Windows;
-using System.Windows.Input;
 using VetDesktop.api;
 using VetDesktop.crm.data;
 using VetDesktop.utils;
@@ -29,20 +28,7 @@ namespace VetDesktop.crm.dialogs
             return NewOwner;
         }
 
-        private void OnKeyDownHandler(object sender, KeyEventArgs e)
-        {
-            if (e.Key == Key.Return)
-            {
-                OnSearch();
-            }
-        }
-
-        private void OnSearchClick(object sender, RoutedEventArgs e)
-        {
-            OnSearch();
-        }
-
-        private async void OnSearch()
+        private async void OnSearchClickAsync(object sender, RoutedEventArgs e)
         {
             try
             {
