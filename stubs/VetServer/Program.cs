@@ -42,6 +42,10 @@ public static class Program
 
         Files.Map(app.MapGroup(""), db);
         Users.Map(open, api, db);
+        Monitoring.Map(api, db);
+        Storage.Map(api, db);
+        Services.Map(api, db);
+        Uploads.Map(api, db);
         Visits.Map(api, db);
         return app;
     }
