@@ -48,6 +48,7 @@ public static class Program
         Uploads.Map(api, db);
         Scheduler.Map(api, db);
         Crm.Map(api, db);
+        Visits.Map(api, db);
         return app;
     }
 }
