@@ -42,6 +42,7 @@ public static class Program
 
         Files.Map(app.MapGroup(""), db);
         Users.Map(open, api, db);
+        Payments.Map(api, db);
         return app;
     }
 }

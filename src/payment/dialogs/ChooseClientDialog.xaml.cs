@@ -88,6 +88,8 @@ namespace VetDesktop.payment.dialogs
         {
             if (e.Key == Key.Return)
             {
+                // Handled, so that Enter searches without also pressing the default OK button.
+                e.Handled = true;
                 OnSearch();
             }
         }
@@ -129,6 +131,7 @@ namespace VetDesktop.payment.dialogs
 
         private void BtnDialogOkClick(object sender, RoutedEventArgs e)
         {
+            Client = (Client)ListViewClients.SelectedItem;
             DialogResult = true;
         }
     }

@@ -1,0 +1,154 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using Refit;
+using VetDesktop.api;
+using VetDesktop.payment.data;
+using Xunit;
+
+namespace VetDesktop.Tests
+{
+    /// <summary>
+    /// The payment window's jobs through the API. The services' catalogue and the stock belong to
+    /// other areas' endpoints, so their records are put straight into the server here.
+    /// </summary>
+    public class PaymentTests
+    {
+        static long clientIds = 900000;
+
+        static long Service(int price, int discount)
+        {
+            lock (TestServer.Db.Lock)
+            {
+                long id = TestServer.Db.NextId();
+                TestServer.Db.Services.Add(new JsonObject { ["id"] = id, ["title"] = "Услуга " + id, ["description"] = "", ["price"] = price, ["discount"] = discount, ["extra_charge"] = 0 });
+                return id;
+            }
+        }
+
+        static string Stock(List<JsonObject> items, int price, float total)
+        {
+            lock (TestServer.Db.Lock)
+            {
+                long id = TestServer.Db.NextId();
+                items.Add(new JsonObject { ["id"] = id, ["name"] = "Товар " + id, ["barcode"] = id.ToString(), ["total"] = total, ["price"] = price, ["discount"] = 0 });
+                return id.ToString();
+            }
+        }
+
+        static float Balance(List<JsonObject> items, string barcode)
+        {
+            lock (TestServer.Db.Lock) return items.First(i => (string)i["barcode"] == barcode)["total"].Deserialize<float>();
+        }
+
+        static Payment NewPayment(long petId = Payment.NO_PET_ID)
+        {
+            TestServer.SignIn();
+            return VetService.Instance.PaymentCreate(VetService.Session.Token, ++clientIds, petId).Result;
+        }
+
+        static void Refused(Func<System.Threading.Tasks.Task> call)
+        {
+            var error = Assert.ThrowsAny<Exception>(() => call().Wait());
+            Assert.Equal(System.Net.HttpStatusCode.BadRequest, Assert.IsType<ApiException>(error.GetBaseException()).StatusCode);
+        }
+
+        [Fact]
+        public void ServicesAndGoodsAreDiscountedPaidAndClosed()
+        {
+            var payment = NewPayment(7);
+            string token = VetService.Session.Token;
+            Assert.Equal(7, payment.PetId);
+            Assert.Equal(VetService.User.Id, payment.OwnerId);
+            Assert.False(payment.Closed);
+
+            long service = Service(999, 10);
+            string barcode = Stock(TestServer.Db.Storage, 199, 10);
+            VetService.Instance.PaymentServiceAdd(token, payment.Id, service, 1).Wait();
+            VetService.Instance.PaymentServiceAdd(token, payment.Id, service, 1).Wait();
+            VetService.Instance.PaymentServiceExtraCharge(token, payment.Id, service, 5).Wait();
+            VetService.Instance.PaymentContentAdd(token, payment.Id, barcode, 1.5f, true).Wait();
+            payment = VetService.Instance.PaymentContentDiscount(token, payment.Id, barcode, 15).Result;
+
+            var line = Assert.Single(payment.Services);
+            Assert.Equal((2, 10, 5, 1898), (line.Total, line.Discount, line.ExtraCharge, line.TotalCost));
+            Assert.Equal((1.5f, 170, 255), (payment.Contents[0].Total, payment.Contents[0].Cost, payment.Contents[0].TotalCost));
+            Assert.Equal(2153, payment.TotalCost);
+            Assert.Equal(8.5f, Balance(TestServer.Db.Storage, barcode));
+
+            VetService.Instance.PaymentPay(token, payment.Id, true, 2000).Wait();
+            payment = VetService.Instance.PaymentPay(token, payment.Id, false, 153).Result;
+            Assert.Equal(2153, payment.Paid);
+            payment = VetService.Instance.PaymentClose(token, payment.Id).Result;
+            Assert.True(payment.Closed);
+            Assert.True(VetService.Instance.PaymentInfo(token, payment.Id).Result.Closed);
+            Refused(() => VetService.Instance.PaymentServiceAdd(token, payment.Id, service, 1));
+        }
+
+        [Fact]
+        public void PaidStaysWithinTheSumAndCloseNeedsItPaidInFull()
+        {
+            var payment = NewPayment();
+            string token = VetService.Session.Token;
+            long service = Service(500, 0);
+            VetService.Instance.PaymentServiceAdd(token, payment.Id, service, 2).Wait();
+
+            Refused(() => VetService.Instance.PaymentPay(token, payment.Id, true, 1001));
+            VetService.Instance.PaymentPay(token, payment.Id, true, 1000).Wait();
+            payment = VetService.Instance.PaymentServiceRemove(token, payment.Id, service, 1).Result;
+            Assert.Equal((1, 500, 1000), (payment.Services[0].Total, payment.TotalCost, payment.Paid));
+            Refused(() => VetService.Instance.PaymentClose(token, payment.Id));
+
+            Refused(() => VetService.Instance.PaymentPay(token, payment.Id, false, -1001));
+            payment = VetService.Instance.PaymentPay(token, payment.Id, false, -500).Result;
+            Assert.Equal(500, payment.Paid);
+            Assert.True(VetService.Instance.PaymentClose(token, payment.Id).Result.Closed);
+        }
+
+        [Fact]
+        public void GoodsComeFromStockOrClinicUseAndGoBackWhenRemoved()
+        {
+            var payment = NewPayment();
+            string token = VetService.Session.Token;
+            string barcode = Stock(TestServer.Db.Storage, 100, 3);
+            lock (TestServer.Db.Lock) TestServer.Db.Turnover.Add(new JsonObject { ["id"] = 1, ["name"] = "Бинт", ["barcode"] = barcode, ["total"] = 2f, ["price"] = 100 });
+
+            Refused(() => VetService.Instance.PaymentContentAdd(token, payment.Id, barcode, 4, true));
+            VetService.Instance.PaymentContentAdd(token, payment.Id, barcode, 2, true).Wait();
+            payment = VetService.Instance.PaymentContentAdd(token, payment.Id, barcode, 2, false).Result;
+            Assert.Equal((4f, 400), (Assert.Single(payment.Contents).Total, payment.TotalCost));
+            Assert.Equal((1f, 0f), (Balance(TestServer.Db.Storage, barcode), Balance(TestServer.Db.Turnover, barcode)));
+
+            payment = VetService.Instance.PaymentContentRemove(token, payment.Id, barcode, 3).Result;
+            Assert.Equal((3f, 1f), (Balance(TestServer.Db.Storage, barcode), Balance(TestServer.Db.Turnover, barcode)));
+            payment = VetService.Instance.PaymentContentRemove(token, payment.Id, barcode, 1).Result;
+            Assert.Empty(payment.Contents);
+            Assert.Equal(2f, Balance(TestServer.Db.Turnover, barcode));
+        }
+
+        [Fact]
+        public void CloneTakesTheGoodsAgainAndMoveChangesTheClientsLists()
+        {
+            var payment = NewPayment(5);
+            string token = VetService.Session.Token;
+            string barcode = Stock(TestServer.Db.Storage, 300, 3);
+            VetService.Instance.PaymentServiceAdd(token, payment.Id, Service(250, 20), 1).Wait();
+            VetService.Instance.PaymentContentAdd(token, payment.Id, barcode, 2, true).Wait();
+            payment = VetService.Instance.PaymentPay(token, payment.Id, true, 800).Result;
+
+            Refused(() => VetService.Instance.PaymentClone(token, payment.ClientId, 5, payment.Id));
+            lock (TestServer.Db.Lock) TestServer.Db.Storage.First(i => (string)i["barcode"] == barcode)["total"] = 2f;
+            var clone = VetService.Instance.PaymentClone(token, payment.ClientId, 5, payment.Id).Result;
+            Assert.Equal((800, 0, false), (clone.TotalCost, clone.Paid, clone.Closed));
+            Assert.Equal(0f, Balance(TestServer.Db.Storage, barcode));
+            Assert.Equal(new[] { clone.Id, payment.Id }, VetService.Instance.PaymentListClient(token, payment.ClientId).Result.Select(p => p.Id));
+
+            long other = ++clientIds;
+            Assert.Equal(other, VetService.Instance.PaymentOwnerUpdate(token, clone.Id, other).Result.ClientId);
+            Assert.Equal(new[] { payment.Id }, VetService.Instance.PaymentListClient(token, payment.ClientId).Result.Select(p => p.Id));
+            Assert.Equal(5, Assert.Single(VetService.Instance.PaymentListClient(token, other).Result).PetId);
+        }
+    }
+}
