@@ -49,6 +49,7 @@ public static class Program
         Scheduler.Map(api, db);
         Crm.Map(api, db);
         Visits.Map(api, db);
+        Payments.Map(api, db);
         return app;
     }
 }
