@@ -1,7 +1,6 @@
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
-using System.Text.Json.Nodes;
 using Newtonsoft.Json;
 using VetDesktop.api;
 using VetDesktop.crm.data;
@@ -38,10 +37,9 @@ namespace VetDesktop.Tests
             var doctor = TestServer.SignIn();
             var client = NewClient("Кузнецова", 9161234567);
             var other = NewClient("Орлова", 9030000000);
-            NewPet(client, "Барсик");
-            // A visit of this doctor with a diagnosis, as the visits' calls keep it.
-            lock (TestServer.Db.Lock)
-                TestServer.Db.Visits.Add(new JsonObject { ["id"] = 1, ["client"] = client.ClientId, ["pet"] = 1, ["doctor"] = doctor.Id, ["clinical_diagnosis"] = "Гастрит острый" });
+            var pet = NewPet(client, "Барсик");
+            // A visit of this doctor with a diagnosis.
+            VetService.Instance.VisitCreate(Token, new Visit(pet.Id, client.ClientId) { ClinicalDiagnosis = "Гастрит острый" }).Wait();
 
             Assert.Equal("", client.Email);
             Assert.Empty(client.Pets);
