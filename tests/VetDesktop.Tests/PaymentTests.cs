@@ -1,51 +1,49 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
-using System.Text.Json;
-using System.Text.Json.Nodes;
 using Refit;
 using VetDesktop.api;
 using VetDesktop.payment.data;
+using VetDesktop.service.data;
+using VetDesktop.storage.data;
 using Xunit;
 
 namespace VetDesktop.Tests
 {
     /// <summary>
-    /// The payment window's jobs through the API. The services' catalogue and the stock belong to
-    /// other areas' endpoints, so their records are put straight into the server here.
+    /// The payment window's jobs through the API, on services and stock made as the services and
+    /// stock pages make them (by HEAD, who may also audit and read the period report).
     /// </summary>
     public class PaymentTests
     {
         static long clientIds = 900000;
 
+        static string Token => VetService.Session.Token;
+
+        /// <summary>A service added on the services page, with its default discount set.</summary>
         static long Service(int price, int discount)
         {
-            lock (TestServer.Db.Lock)
-            {
-                long id = TestServer.Db.NextId();
-                TestServer.Db.Services.Add(new JsonObject { ["id"] = id, ["title"] = "Услуга " + id, ["description"] = "", ["price"] = price, ["discount"] = discount, ["extra_charge"] = 0 });
-                return id;
-            }
+            var service = VetService.Instance.ServiceAdd(Token, new Service { Title = "Услуга", Price = price }).Result;
+            return VetService.Instance.ServiceDiscountSet(Token, discount, service.Id).Result.Id;
         }
 
-        static string Stock(List<JsonObject> items, int price, float total)
+        /// <summary>A new item without a barcode received into the store and priced; its barcode.</summary>
+        static string Stock(int price, float total)
         {
-            lock (TestServer.Db.Lock)
-            {
-                long id = TestServer.Db.NextId();
-                items.Add(new JsonObject { ["id"] = id, ["name"] = "Товар " + id, ["barcode"] = id.ToString(), ["total"] = total, ["price"] = price, ["discount"] = 0 });
-                return id.ToString();
-            }
+            string barcode = VetService.Instance.AddToStorage(Token, total, new StorageContent("Товар", "0")).Result.Content;
+            VetService.Instance.SetContentPrice(Token, barcode, price).Wait();
+            return barcode;
         }
 
-        static float Balance(List<JsonObject> items, string barcode)
+        /// <summary>An item's balance as the stock page lists it: in the store, or with inUse in the clinic's use.</summary>
+        static float Balance(string barcode, bool inUse = false)
         {
-            lock (TestServer.Db.Lock) return items.First(i => (string)i["barcode"] == barcode)["total"].Deserialize<float>();
+            return inUse ? VetService.Instance.GetStorageTurnover(Token, 0, 0).Result.First(c => c.Barcode == barcode).Total
+                : VetService.Instance.GetStorage(Token, 0, 0).Result.First(c => c.Barcode == barcode).Total;
         }
 
         static Payment NewPayment(long petId = Payment.NO_PET_ID)
         {
-            TestServer.SignIn();
+            TestServer.SignIn("head@clinic.test");
             return VetService.Instance.PaymentCreate(VetService.Session.Token, ++clientIds, petId).Result;
         }
 
@@ -65,7 +63,7 @@ namespace VetDesktop.Tests
             Assert.False(payment.Closed);
 
             long service = Service(999, 10);
-            string barcode = Stock(TestServer.Db.Storage, 199, 10);
+            string barcode = Stock(199, 10);
             VetService.Instance.PaymentServiceAdd(token, payment.Id, service, 1).Wait();
             VetService.Instance.PaymentServiceAdd(token, payment.Id, service, 1).Wait();
             VetService.Instance.PaymentServiceExtraCharge(token, payment.Id, service, 5).Wait();
@@ -76,7 +74,8 @@ namespace VetDesktop.Tests
             Assert.Equal((2, 10, 5, 1898), (line.Total, line.Discount, line.ExtraCharge, line.TotalCost));
             Assert.Equal((1.5f, 170, 255), (payment.Contents[0].Total, payment.Contents[0].Cost, payment.Contents[0].TotalCost));
             Assert.Equal(2153, payment.TotalCost);
-            Assert.Equal(8.5f, Balance(TestServer.Db.Storage, barcode));
+            Assert.Equal(8.5f, Balance(barcode));
+            Assert.Equal(1.5f, VetService.Instance.StorageInfo(token, 0, long.MaxValue).Result.Single(i => i.Barcode == barcode).Taken);
 
             VetService.Instance.PaymentPay(token, payment.Id, true, 2000).Wait();
             payment = VetService.Instance.PaymentPay(token, payment.Id, false, 153).Result;
@@ -112,20 +111,20 @@ namespace VetDesktop.Tests
         {
             var payment = NewPayment();
             string token = VetService.Session.Token;
-            string barcode = Stock(TestServer.Db.Storage, 100, 3);
-            lock (TestServer.Db.Lock) TestServer.Db.Turnover.Add(new JsonObject { ["id"] = 1, ["name"] = "Бинт", ["barcode"] = barcode, ["total"] = 2f, ["price"] = 100 });
+            string barcode = Stock(100, 3);
+            VetService.Instance.AuditContent(token, barcode, 2, true).Wait();
 
             Refused(() => VetService.Instance.PaymentContentAdd(token, payment.Id, barcode, 4, true));
             VetService.Instance.PaymentContentAdd(token, payment.Id, barcode, 2, true).Wait();
             payment = VetService.Instance.PaymentContentAdd(token, payment.Id, barcode, 2, false).Result;
             Assert.Equal((4f, 400), (Assert.Single(payment.Contents).Total, payment.TotalCost));
-            Assert.Equal((1f, 0f), (Balance(TestServer.Db.Storage, barcode), Balance(TestServer.Db.Turnover, barcode)));
+            Assert.Equal((1f, 0f), (Balance(barcode), Balance(barcode, true)));
 
             payment = VetService.Instance.PaymentContentRemove(token, payment.Id, barcode, 3).Result;
-            Assert.Equal((3f, 1f), (Balance(TestServer.Db.Storage, barcode), Balance(TestServer.Db.Turnover, barcode)));
+            Assert.Equal((3f, 1f), (Balance(barcode), Balance(barcode, true)));
             payment = VetService.Instance.PaymentContentRemove(token, payment.Id, barcode, 1).Result;
             Assert.Empty(payment.Contents);
-            Assert.Equal(2f, Balance(TestServer.Db.Turnover, barcode));
+            Assert.Equal(2f, Balance(barcode, true));
         }
 
         [Fact]
@@ -133,16 +132,16 @@ namespace VetDesktop.Tests
         {
             var payment = NewPayment(5);
             string token = VetService.Session.Token;
-            string barcode = Stock(TestServer.Db.Storage, 300, 3);
+            string barcode = Stock(300, 3);
             VetService.Instance.PaymentServiceAdd(token, payment.Id, Service(250, 20), 1).Wait();
             VetService.Instance.PaymentContentAdd(token, payment.Id, barcode, 2, true).Wait();
             payment = VetService.Instance.PaymentPay(token, payment.Id, true, 800).Result;
 
             Refused(() => VetService.Instance.PaymentClone(token, payment.ClientId, 5, payment.Id));
-            lock (TestServer.Db.Lock) TestServer.Db.Storage.First(i => (string)i["barcode"] == barcode)["total"] = 2f;
+            VetService.Instance.AuditContent(token, barcode, 2).Wait();
             var clone = VetService.Instance.PaymentClone(token, payment.ClientId, 5, payment.Id).Result;
             Assert.Equal((800, 0, false), (clone.TotalCost, clone.Paid, clone.Closed));
-            Assert.Equal(0f, Balance(TestServer.Db.Storage, barcode));
+            Assert.Equal(0f, Balance(barcode));
             Assert.Equal(new[] { clone.Id, payment.Id }, VetService.Instance.PaymentListClient(token, payment.ClientId).Result.Select(p => p.Id));
 
             long other = ++clientIds;
