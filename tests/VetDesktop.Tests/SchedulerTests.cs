@@ -108,7 +108,10 @@ namespace VetDesktop.Tests
             Absence(doctor.Id, monday.AddDays(7), 8);
 
             // Any day of the week gives the same week, Monday to Sunday.
-            var week = VetService.Instance.SchedulerStatistic(Token, Ms(monday.AddDays(3).AddHours(13))).Result.Single(w => w.Owner == doctor.Id).Week;
+            VetService.Users = VetService.Instance.GetUsers(Token).Result;
+            var statistic = VetService.Instance.SchedulerStatistic(Token, Ms(monday.AddDays(3).AddHours(13))).Result.Single(w => w.Owner == doctor.Id);
+            Assert.Equal(doctor.Fullname, statistic.OwnerName);
+            var week = statistic.Week;
             Assert.Equal(new[] { 0, 0, 2, 0, 0, 0, 0 }, week.Select(d => d.Count));
             Assert.Equal(new[] { false, false, false, false, true, false, false }, week.Select(d => d.IsHoliday));
             Assert.Equal(new[] { false, false, false, false, false, false, true }, week.Select(d => d.IsVacation));

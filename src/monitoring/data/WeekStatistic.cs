@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using System.Collections.Generic;
+using VetDesktop.api;
 
 namespace VetDesktop.monitoring.data
 {
@@ -13,6 +14,10 @@ namespace VetDesktop.monitoring.data
         /// </summary>
         [JsonProperty(PropertyName = "owner")]
         public long Owner { set; get; }
+        /// <summary>
+        /// Фамилия и инициалы сотрудника из списка сотрудников.
+        /// </summary>
+        public string OwnerName => VetService.Users.Find(user => user.Id == Owner)?.Fullname;
         /// <summary>
         /// Семь дней недели, с понедельника по воскресенье.
         /// </summary>

@@ -7,8 +7,8 @@ namespace VetDesktop.storage.dialogs
     public partial class PeriodDialog : Window
     {
         /// <summary>
-        /// Unix-epoch milliseconds for the chosen period; From and To hold the same bounds as
-        /// DateTime.
+        /// Unix-epoch milliseconds for the chosen period, the end day included; From and To hold
+        /// the picked days, for the label and the next dialog.
         /// </summary>
         public long from;
         public long to;
@@ -47,7 +47,7 @@ namespace VetDesktop.storage.dialogs
             // midnight of D+1.
             to =  (long)(DatePickerTo.SelectedDate.Value - epoch).TotalMilliseconds + ((1000L * 60 * 60 * 24));
             From = DatePickerFrom.SelectedDate.Value;
-            To = DatePickerTo.SelectedDate.Value.AddDays(1);
+            To = DatePickerTo.SelectedDate.Value;
             DialogResult = true;
         }
         
