@@ -147,6 +147,8 @@ namespace VetDesktop.crm.pages
                         if (p.Id == pet)
                         {
                             item.PetsSelectedTabIndex = index;
+                            // A sub-tab selected before it is shown raises no SelectionChanged.
+                            UpdateVisitsAndExaminationsAsync(client, p);
                             break;
                         }
                         index++;
