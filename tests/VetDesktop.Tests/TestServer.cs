@@ -25,7 +25,7 @@ namespace VetDesktop.Tests
         static Db Start()
         {
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), "vetdesktop-tests-" + Guid.NewGuid()));
-            var app = Program.Create(new[] { "--port=0", "--secret=" + Secret, "--roles=head@clinic.test=HEAD" });
+            var app = Program.Create(new[] { "--port=0", "--secret=" + Secret, "--roles=head@clinic.test=HEAD;admin@clinic.test=ADMINISTRATOR" });
             app.StartAsync().Wait();
             Environment.SetEnvironmentVariable("VETDESKTOP_SERVER", app.Urls.First() + "/api");
             Environment.SetEnvironmentVariable("VETDESKTOP_FILES", app.Urls.First() + "/");
