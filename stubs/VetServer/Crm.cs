@@ -266,14 +266,14 @@ public static class Crm
     }
 
     /// <summary>The reply to a change: an UpdateEvent whose content is the changed record's JSON.</summary>
-    static IResult Event(HttpContext context, Db db, long client, JsonNode content)
+    internal static IResult Event(HttpContext context, Db db, long client, JsonNode content, int type = 0)
     {
         return Results.Json(new JsonObject
         {
             ["id"] = db.NextId(),
             ["owner"] = (long)context.Items["owner"],
             ["client"] = client,
-            ["event_type"] = 0,
+            ["event_type"] = type,
             ["content"] = content.ToJsonString(),
             ["created_at"] = Db.Now(),
         });

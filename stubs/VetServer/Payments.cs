@@ -60,7 +60,7 @@ public static class Payments
         // and the line remembers how much came from the store, to give it back to where it was.
         api.MapGet("/payment/content/add", (HttpContext context, long id, string barcode, float count, bool storage) => Change(db, id, payment =>
         {
-            var item = Stock(storage ? db.Storage : db.Turnover, barcode);
+            var item = Storage.Find(storage ? db.Storage : db.Turnover, barcode);
             if (item == null || count <= 0 || count > N<float>(item["total"])) return false;
             Take(db, context, item, count);
             var line = Line(payment, "contents", "barcode", barcode);
@@ -84,8 +84,8 @@ public static class Payments
             if (line == null || count <= 0) return false;
             float removed = Math.Min(count, N<float>(line["total"]));
             float toStorage = Math.Min(removed, N<float>(line["from_storage"]));
-            Take(db, context, Stock(db.Storage, barcode), -toStorage);
-            Take(db, context, Stock(db.Turnover, barcode), toStorage - removed);
+            Take(db, context, Storage.Find(db.Storage, barcode), -toStorage);
+            Take(db, context, Storage.Find(db.Turnover, barcode), toStorage - removed);
             line["from_storage"] = N<float>(line["from_storage"]) - toStorage;
             line["total"] = N<float>(line["total"]) - removed;
             if (N<float>(line["total"]) <= 0) ((JsonArray)payment["contents"]).Remove(line);
@@ -140,14 +140,14 @@ public static class Payments
                 foreach (var line in contents)
                 {
                     float fromStorage = N<float>(line["from_storage"]), total = N<float>(line["total"]);
-                    if (fromStorage > N<float>(Stock(db.Storage, (string)line["barcode"])?["total"])
-                        || total - fromStorage > N<float>(Stock(db.Turnover, (string)line["barcode"])?["total"]))
+                    if (fromStorage > N<float>(Storage.Find(db.Storage, (string)line["barcode"])?["total"])
+                        || total - fromStorage > N<float>(Storage.Find(db.Turnover, (string)line["barcode"])?["total"]))
                         return Results.BadRequest();
                 }
                 foreach (var line in contents)
                 {
-                    Take(db, context, Stock(db.Storage, (string)line["barcode"]), N<float>(line["from_storage"]));
-                    Take(db, context, Stock(db.Turnover, (string)line["barcode"]), N<float>(line["total"]) - N<float>(line["from_storage"]));
+                    Take(db, context, Storage.Find(db.Storage, (string)line["barcode"]), N<float>(line["from_storage"]));
+                    Take(db, context, Storage.Find(db.Turnover, (string)line["barcode"]), N<float>(line["total"]) - N<float>(line["from_storage"]));
                 }
                 var payment = Create(db, context, clientId, petId);
                 payment["services"] = source["services"].DeepClone();
@@ -201,10 +201,6 @@ public static class Payments
         return true;
     }
 
-    private static JsonObject Stock(List<JsonObject> items, string barcode)
-    {
-        return items.FirstOrDefault(i => (string)i["barcode"] == barcode);
-    }
 
     /// <summary>
     /// Lowers a stock balance (raises it for a negative count); no item, no change. What leaves the

@@ -161,7 +161,7 @@ public static class Storage
         return e;
     }
 
-    private static JsonObject Find(List<JsonObject> list, string barcode)
+    internal static JsonObject Find(List<JsonObject> list, string barcode)
     {
         return list.FirstOrDefault(c => (string)c["barcode"] == barcode);
     }

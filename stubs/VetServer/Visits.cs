@@ -23,7 +23,7 @@ public static class Visits
                 record["id"] = db.NextId();
                 record["created_at"] = Db.Now();
                 records.Add(record);
-                return Event(db, context, record, 1);
+                return Crm.Event(context, db, (long)record["client"], record, 1);
             }
         });
 
@@ -38,7 +38,7 @@ public static class Visits
                 foreach (string key in new[] { "doctor", "pet", "client", "created_at" })
                     record[key] = records[index][key]?.DeepClone();
                 records[index] = record;
-                return Event(db, context, record, 2);
+                return Crm.Event(context, db, (long)record["client"], record, 2);
             }
         });
 
@@ -57,7 +57,7 @@ public static class Visits
                 if (record == null) return Results.NotFound();
                 if (!CanBeUpdated(record)) return Results.StatusCode(403);
                 records.Remove(record);
-                return Event(db, context, record, 3);
+                return Crm.Event(context, db, (long)record["client"], record, 3);
             }
         });
     }
@@ -67,19 +67,6 @@ public static class Visits
         return (Db.Now() - (long)record["created_at"]) / 86400000L <= 2;
     }
 
-    /// <summary>The reply to a change: who did it, to which client, and the record as it now is.</summary>
-    private static IResult Event(Db db, HttpContext context, JsonObject record, int type)
-    {
-        return Results.Json(new JsonObject
-        {
-            ["id"] = db.NextId(),
-            ["owner"] = (long)context.Items["owner"],
-            ["client"] = record["client"]?.DeepClone(),
-            ["event_type"] = type,
-            ["content"] = record.ToJsonString(),
-            ["created_at"] = Db.Now()
-        });
-    }
 }
 
 public partial class Db
