@@ -24,7 +24,11 @@ namespace VetDesktop.api
     {
         // Auth
 
-        [Get("/auth")]
+        /// <summary>
+        /// The login and password travel as parts of a POST body, so they stay out of the URL.
+        /// </summary>
+        [Multipart]
+        [Post("/auth")]
         Task<Session> Auth(string login, string password);
 
         // Storage

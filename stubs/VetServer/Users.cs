@@ -9,8 +9,10 @@ public static class Users
 {
     public static void Map(RouteGroupBuilder open, RouteGroupBuilder api, Db db)
     {
-        open.MapGet("/auth", (string login, string password) =>
+        open.MapPost("/auth", async (HttpRequest request) =>
         {
+            var form = await request.ReadFormAsync();
+            string login = form["login"], password = form["password"];
             lock (db.Lock)
             {
                 var user = db.Users.FirstOrDefault(u => Same((string)u["email"], login) && (string)u["password"] == password);

@@ -16,6 +16,9 @@ namespace VetDesktop.Tests
             VetService.CloseSession();
 
             Assert.False(VetService.Instance.Auth(registered.Email, "wrong-password").Result.Alive);
+            // The password goes in the body: a sign-in with it in the URL is not taken.
+            var server = System.Environment.GetEnvironmentVariable("VETDESKTOP_SERVER");
+            Assert.False(new System.Net.Http.HttpClient().GetAsync(server + "/auth?login=" + registered.Email + "&password=password1").Result.IsSuccessStatusCode);
             var session = VetService.Instance.Auth(registered.Email, "password1").Result;
             Assert.True(session.Alive);
             VetService.User = VetService.Instance.GetUserByID(session.Owner, session.Token).Result;
