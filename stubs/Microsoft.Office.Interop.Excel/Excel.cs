@@ -36,6 +36,11 @@ namespace Microsoft.Office.Interop.Excel
                 Process.Start(new ProcessStartInfo(file) { UseShellExecute = true });
             }
         }
+
+        /// <summary>
+        /// Ends the application: its workbooks are closed unsaved.
+        /// </summary>
+        public void Quit() => Workbooks.Close();
     }
 
     public class Workbooks
@@ -52,6 +57,12 @@ namespace Microsoft.Office.Interop.Excel
             var workbook = new Workbook();
             workbooks.Add(workbook);
             return workbook;
+        }
+
+        internal void Close()
+        {
+            workbooks.ForEach(workbook => workbook.Book.Dispose());
+            workbooks.Clear();
         }
     }
 

@@ -188,6 +188,7 @@ namespace VetDesktop.monitoring.dialogs
         /// </summary>
         private void ExportToExcelWorker(bool email)
         {
+            Microsoft.Office.Interop.Excel.Application excelApp = null;
             try
             {
                 this.Dispatcher.Invoke(() =>
@@ -206,8 +207,8 @@ namespace VetDesktop.monitoring.dialogs
                 });
 
                 // This starts a separate Excel instance. In the email path it is never made
-                // visible.
-                var excelApp = new Microsoft.Office.Interop.Excel.Application();
+                // visible, and it is quit once the workbook is uploaded.
+                excelApp = new Microsoft.Office.Interop.Excel.Application();
                 var workbook = excelApp.Workbooks.Add();
 
                 // Layout: rows 1 to 4 hold the header, row 6 holds the hours, rows 7 to 20 hold
@@ -319,6 +320,7 @@ namespace VetDesktop.monitoring.dialogs
                             System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(string.Format("mailto:{0}?subject={1}&body={2}", Email, subject, body)) { UseShellExecute = true });
                         }
                     }
+                    excelApp.Quit();
                 }
                 else
                 {
@@ -327,8 +329,9 @@ namespace VetDesktop.monitoring.dialogs
             }
             catch (Exception ex)
             {
-                // Errors are reported on the UI thread and the code then falls through, so the
-                // spinners below are reset on both success and failure.
+                // Excel is quit, errors are reported on the UI thread and the code then falls
+                // through, so the spinners below are reset on both success and failure.
+                excelApp?.Quit();
                 this.Dispatcher.Invoke(() => ErrorsUtils.HandleError(ex, Window.GetWindow(this)));
             }
             // This mirrors the first Dispatcher block and restores the icons and button for the

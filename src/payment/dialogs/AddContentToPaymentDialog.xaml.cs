@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Input;
 using VetDesktop.api;
 using VetDesktop.storage.data;
+using VetDesktop.utils;
 
 namespace VetDesktop.payment.dialogs
 {
@@ -103,7 +104,7 @@ namespace VetDesktop.payment.dialogs
                 {
                     StorageContent storageContent = GetStorageContentByName(ContentsComboBox.Text);
 
-                    if (float.Parse(NumberTextBox.Text) > storageContent.Total)
+                    if (float.Parse(NumberTextBox.Text) > storageContent?.Total)
                     {
                         MessageBox.Show("Необходимое количество товара отсутствует на складе.");
                         return;
@@ -124,7 +125,7 @@ namespace VetDesktop.payment.dialogs
                 else
                 {
                     TurnoverContent turnoverContent = GetTurnoverContentByName(ContentsComboBox.Text);
-                    if (float.Parse(NumberTextBox.Text) > turnoverContent.Total)
+                    if (float.Parse(NumberTextBox.Text) > turnoverContent?.Total)
                     {
                         MessageBox.Show("Необходимое количество товара отсутствует в обороте клиники.");
                         return;
@@ -175,28 +176,42 @@ namespace VetDesktop.payment.dialogs
         /// </summary>
         private void LoadStorageContentsWorker()
         {
-            if (IsFromStorage)
+            // A load whose text or source is no longer the current one is dropped, so a slower,
+            // older answer never replaces a newer list.
+            string q = Q;
+            try
             {
-                StorageContents = VetService.Instance.GetStorage(VetService.Session.Token, Q).Result;
-                this.Dispatcher.Invoke(new Action(
-                    () =>
-                    {
-                        ContentsComboBox.ItemsSource = StorageContents;
-                        ContentsComboBox.IsDropDownOpen = true;
+                if (IsFromStorage)
+                {
+                    var contents = VetService.Instance.GetStorage(VetService.Session.Token, q).Result;
+                    this.Dispatcher.Invoke(new Action(
+                        () =>
+                        {
+                            if (q != Q || !IsFromStorage) return;
+                            StorageContents = contents;
+                            ContentsComboBox.ItemsSource = StorageContents;
+                            ContentsComboBox.IsDropDownOpen = true;
 
-                    }
-                    ));
+                        }
+                        ));
+                }
+                else
+                {
+                    var contents = VetService.Instance.GetStorageTurnover(VetService.Session.Token, q).Result;
+                    this.Dispatcher.Invoke(new Action(
+                        () =>
+                        {
+                            if (q != Q || IsFromStorage) return;
+                            TurnoverContents = contents;
+                            ContentsComboBox.ItemsSource = TurnoverContents;
+                            ContentsComboBox.IsDropDownOpen = true;
+                        }
+                        ));
+                }
             }
-            else
+            catch (Exception ex)
             {
-                TurnoverContents = VetService.Instance.GetStorageTurnover(VetService.Session.Token, Q).Result;
-                this.Dispatcher.Invoke(new Action(
-                    () =>
-                    {
-                        ContentsComboBox.ItemsSource = TurnoverContents;
-                        ContentsComboBox.IsDropDownOpen = true;
-                    }
-                    ));
+                this.Dispatcher.Invoke(() => ErrorsUtils.HandleError(ex, GetWindow(this)));
             }
         }
 

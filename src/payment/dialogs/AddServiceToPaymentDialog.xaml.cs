@@ -66,8 +66,8 @@ namespace VetDesktop.payment.dialogs
                 MessageBox.Show("Необходимо выбрать услугу.");
                 return;
             }
-            // The length check comes first so an empty box never reaches Convert.ToInt32.
-            if (NumberTextBox.Text.Length < 1 || Convert.ToInt32(NumberTextBox.Text) < 1)
+            // An empty box or a number too long for an int is refused like any count below 1.
+            if (!int.TryParse(NumberTextBox.Text, out int count) || count < 1)
             {
                 MessageBox.Show("Введите положительное число.");
                 return;
@@ -84,7 +84,7 @@ namespace VetDesktop.payment.dialogs
             }
             // Total here is the ordered quantity, written onto the Service instance taken from the
             // loaded list.
-            Result.Total = Convert.ToInt32(NumberTextBox.Text);
+            Result.Total = count;
             DialogResult = true;
         }
 

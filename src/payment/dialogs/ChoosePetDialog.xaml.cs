@@ -43,9 +43,9 @@ namespace VetDesktop.payment.dialogs
                     {
                         foreach (Pet pet in Pets)
                         {
-                            // Picks a pet whose nickname appears in the checked label. If several
-                            // match, the last one in Pets wins.
-                            if (radio.Content.ToString().Contains(pet.Nickname))
+                            // Picks the pet whose label is the checked one, so a nickname inside
+                            // another's label does not match. If labels repeat, the last one wins.
+                            if (radio.Content.ToString().Equals(pet.Nickname + " (" + pet.Kind + ")"))
                             {
                                 CurrentPet = pet;
                             }
