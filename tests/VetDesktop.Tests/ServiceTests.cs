@@ -73,6 +73,19 @@ namespace VetDesktop.Tests
         }
 
         /// <summary>
+        /// Discount and extra charge are percentages of the price, rounded up only when a fraction
+        /// is left.
+        /// </summary>
+        [Fact]
+        public void DiscountAndExtraChargeOfWholeAmountsAreNotRoundedUp()
+        {
+            var service = new Service { Price = 110, Discount = 50, ExtraCharge = 50 };
+            Assert.Equal((55, 55, 110), (service.DiscountValue, service.ExtraChargeValue, service.Cost));
+            service = new Service { Price = 999, Discount = 10, ExtraCharge = 5 };
+            Assert.Equal((100, 50, 949), (service.DiscountValue, service.ExtraChargeValue, service.Cost));
+        }
+
+        /// <summary>
         /// The edit dialog works on a copy, sends the discount on its own and the update only when
         /// title, description or price differ from what it opened with.
         /// </summary>

@@ -116,6 +116,23 @@ namespace VetDesktop.Tests
             Assert.DoesNotContain(VetService.Instance.GetStorageTurnover(Token, 0, 0).Result, c => c.Id == item.Id);
         }
 
+        /// <summary>
+        /// The discounted price and the discount are rounded up, but a whole result stays as it is.
+        /// </summary>
+        [Fact]
+        public void DiscountedCostAndDiscountValueRoundUpOnlyAFraction()
+        {
+            Assert.Equal((99, 11), Costs(110, 10));
+            Assert.Equal((55, 55), Costs(110, 50));
+            Assert.Equal((170, 30), Costs(199, 15));
+
+            static (int, int) Costs(int price, int discount)
+            {
+                var content = new TurnoverContent { Price = price, Discount = discount };
+                return (content.Cost, content.DiscountValue);
+            }
+        }
+
         [Fact]
         public async Task AuditDeleteAndReportNeedRootStorageRights()
         {

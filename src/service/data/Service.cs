@@ -86,13 +86,13 @@ namespace VetDesktop.service.data {
 		/// </summary>
 		public int DiscountValue {
 			get {
-				return (int) Math.Ceiling(Price / 100.0 * Discount);
+				return (int) Math.Ceiling(Price * Discount / 100.0);
 			}
 		}
 
 		public int ExtraChargeValue {
 			get {
-				return (int) Math.Ceiling(Price / 100.0 * ExtraCharge);
+				return (int) Math.Ceiling(Price * ExtraCharge / 100.0);
 			}
 		}
 	}

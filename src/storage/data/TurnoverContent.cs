@@ -46,8 +46,9 @@ namespace VetDesktop.storage.data
                 if (Discount != 0)
                 {
                     // Price after discount percent, rounded up. Example: Price 199, Discount 15
-                    // gives 1.99 * 85 = 169.15, which becomes 170.
-                    return (int) Math.Ceiling((double)Price / 100 * (100 - Discount));   
+                    // gives 199 * 85 / 100 = 169.15, which becomes 170. Multiplying first keeps a
+                    // whole result whole: 110 at 10% gives 99, not 100.
+                    return (int) Math.Ceiling(Price * (100 - Discount) / 100.0);   
                 }
                 return Price;
             }
@@ -64,7 +65,7 @@ namespace VetDesktop.storage.data
         {
             // Also rounded up, so Cost + DiscountValue can exceed Price. Example: 199 at 15% gives
             // 170 + 30 = 200.
-            get { return (int)Math.Ceiling((double)Price / 100 * (Discount)); }
+            get { return (int)Math.Ceiling(Price * Discount / 100.0); }
         }
         
         public override string ToString()
