@@ -36,6 +36,13 @@ namespace Microsoft.Office.Interop.Excel
                 Process.Start(new ProcessStartInfo(file) { UseShellExecute = true });
             }
         }
+
+        /// <summary>
+        /// Ends the application; the stand-in runs no process of its own, so nothing is left to end.
+        /// </summary>
+        public void Quit()
+        {
+        }
     }
 
     public class Workbooks

@@ -47,6 +47,7 @@ public partial class StoragePage
     {
         InitializeComponent();
         Storage = new ObservableCollection<StorageContent>();
+        SwapStorage = Storage;
 
         if (VetService.User.HasRootStorageRights()) return;
 
@@ -264,7 +265,7 @@ public partial class StoragePage
         dialog.ShowDialog();
     }
 
-    private void OnContentDeleteContextMenuClick(object sender,
+    private async void OnContentDeleteContextMenuClick(object sender,
         RoutedEventArgs e)
     {
         if (ListViewContent.SelectedItem is not StorageContent h) return;
@@ -274,12 +275,18 @@ public partial class StoragePage
             MessageBoxButton.YesNoCancel);
         if (result != MessageBoxResult.Yes) return;
 
-        // The row is removed from the list before the delete request is sent, and the request's
-        // result is not awaited. If Storage is a filtered copy, the item stays in SwapStorage and
-        // comes back when the search text changes.
-        var index = Storage.IndexOf(h);
-        Storage.RemoveAt(index);
-        VetService.Instance.StorageDelete(VetService.Session.Token, h.Barcode);
+        // The row is removed only after the server has deleted the item, from the shown list and
+        // from the full one, so a search does not bring it back. A failed request leaves both.
+        try
+        {
+            await VetService.Instance.StorageDelete(VetService.Session.Token, h.Barcode);
+            Storage.Remove(h);
+            SwapStorage.Remove(h);
+        }
+        catch (Exception exception)
+        {
+            ErrorsUtils.HandleError(exception, Window.GetWindow(this));
+        }
     }
 
     private void OnTextChanged(object sender,
@@ -408,21 +415,26 @@ public partial class StoragePage
 
     private void ExportToExcelWorker(object? state)
     {
+        Application? xlApp = null;
         try
         {
             var storageInfoMode = false;
+            List<StorageInfo>? storageInfo = null;
+            List<StorageContent>? storage = null;
             Dispatcher.Invoke(() =>
             {
                 ExportToExcelImage.Visibility = Visibility.Collapsed;
                 ExportToExcelLoading.Visibility = Visibility.Visible;
                 ExportToExcelButton.IsEnabled = false;
                 storageInfoMode = IsStorageInfoMode();
+                if (storageInfoMode) storageInfo = StorageInfo.ToList();
+                else storage = Storage.ToList();
             });
 
 
             // Starts Excel. This fails if Excel is not available, and the catch below then
             // reports the error.
-            var xlApp = new Application();
+            xlApp = new Application();
 
             var xlWorkBook = xlApp.Workbooks.Add(Type.Missing);
             // Excel sheets and cells start at 1. Row 1 holds the headers and data starts at row 2,
@@ -442,9 +454,9 @@ public partial class StoragePage
             xlWorkSheet.Cells[1, 8].Font.Bold = true;
             xlWorkSheet.Cells[1, 9].Font.Bold = true;
 
-            // The view is checked on the UI thread above, before Excel starts; the Storage or
-            // StorageInfo collections are read here on the worker thread. The view that was visible
-            // when the export ran decides which sheet layout is written.
+            // The view is checked and its rows are copied on the UI thread above, before Excel
+            // starts, so a search, sort or delete meanwhile does not change what is written. The
+            // view that was visible when the export ran decides which sheet layout is written.
             if (storageInfoMode)
             {
                 xlWorkSheet.Cells[1, 1] = "#";
@@ -457,18 +469,18 @@ public partial class StoragePage
                 xlWorkSheet.Cells[1, 8] = "Конец периода";
                 xlWorkSheet.Cells[1, 9] = "Аудит за период";
 
-                for (var i = 0; i < StorageInfo.Count; i++)
+                for (var i = 0; i < storageInfo.Count; i++)
                 {
-                    xlWorkSheet.Cells[i + 2, 1] = StorageInfo[i].Id.ToString();
-                    xlWorkSheet.Cells[i + 2, 2] = StorageInfo[i].Name;
-                    xlWorkSheet.Cells[i + 2, 3] = StorageInfo[i].BarcodeStr;
-                    xlWorkSheet.Cells[i + 2, 4] = StorageInfo[i].Added.ToString();
-                    xlWorkSheet.Cells[i + 2, 5] = StorageInfo[i].Taken.ToString();
-                    xlWorkSheet.Cells[i + 2, 6] = StorageInfo[i].Total.ToString();
-                    xlWorkSheet.Cells[i + 2, 7] = StorageInfo[i].Initial.ToString();
-                    xlWorkSheet.Cells[i + 2, 8] = StorageInfo[i].End.ToString();
+                    xlWorkSheet.Cells[i + 2, 1] = storageInfo[i].Id.ToString();
+                    xlWorkSheet.Cells[i + 2, 2] = storageInfo[i].Name;
+                    xlWorkSheet.Cells[i + 2, 3] = storageInfo[i].BarcodeStr;
+                    xlWorkSheet.Cells[i + 2, 4] = storageInfo[i].Added.ToString();
+                    xlWorkSheet.Cells[i + 2, 5] = storageInfo[i].Taken.ToString();
+                    xlWorkSheet.Cells[i + 2, 6] = storageInfo[i].Total.ToString();
+                    xlWorkSheet.Cells[i + 2, 7] = storageInfo[i].Initial.ToString();
+                    xlWorkSheet.Cells[i + 2, 8] = storageInfo[i].End.ToString();
                     // A false audit flag writes an empty cell rather than a "no" value.
-                    xlWorkSheet.Cells[i + 2, 9] = StorageInfo[i].Audit ? "да" : "";
+                    xlWorkSheet.Cells[i + 2, 9] = storageInfo[i].Audit ? "да" : "";
                 }
             }
             else
@@ -481,14 +493,14 @@ public partial class StoragePage
                 xlWorkSheet.Cells[1, 6] = "Стоимость(руб)";
 
 
-                for (var i = 0; i < Storage.Count; i++)
+                for (var i = 0; i < storage.Count; i++)
                 {
-                    xlWorkSheet.Cells[i + 2, 1] = Storage[i].Id.ToString();
-                    xlWorkSheet.Cells[i + 2, 2] = Storage[i].Name;
-                    xlWorkSheet.Cells[i + 2, 3] = Storage[i].BarcodeStr;
-                    xlWorkSheet.Cells[i + 2, 4] = Storage[i].Total.ToString();
-                    xlWorkSheet.Cells[i + 2, 5] = Storage[i].TurnoverTotal.ToString();
-                    xlWorkSheet.Cells[i + 2, 6] = Storage[i].Price.ToString();
+                    xlWorkSheet.Cells[i + 2, 1] = storage[i].Id.ToString();
+                    xlWorkSheet.Cells[i + 2, 2] = storage[i].Name;
+                    xlWorkSheet.Cells[i + 2, 3] = storage[i].BarcodeStr;
+                    xlWorkSheet.Cells[i + 2, 4] = storage[i].Total.ToString();
+                    xlWorkSheet.Cells[i + 2, 5] = storage[i].TurnoverTotal.ToString();
+                    xlWorkSheet.Cells[i + 2, 6] = storage[i].Price.ToString();
                 }
             }
 
@@ -501,6 +513,8 @@ public partial class StoragePage
         }
         catch (Exception exception)
         {
+            // Excel started before the failure is closed, so no hidden instance is left running.
+            xlApp?.Quit();
             Dispatcher.Invoke(() => ErrorsUtils.HandleError(exception, Window.GetWindow(this)));
         }
 
