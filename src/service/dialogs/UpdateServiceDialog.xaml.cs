@@ -37,12 +37,14 @@ namespace VetDesktop.service.dialogs {
 		}
 
 		/// <summary>
-		/// Checks the current text with the keystroke appended: "10" + "0" gives 100 and is
-		/// accepted, "10" + "1" gives 101 and is rejected.
+		/// Checks the text as the keystroke would leave it, replacing any selection at the caret:
+		/// "10" + "0" gives 100 and is accepted, "10" + "1" gives 101 and is rejected, and "20"
+		/// selected and replaced by "5" gives 5.
 		/// </summary>
 		private void DiscountValidationTextBox(object sender, TextCompositionEventArgs e) {
 			bool r;
-			if (int.TryParse(DiscountTextBox.Text + e.Text, out int n) && n >= 0 && n <= 100) {
+			string text = DiscountTextBox.Text.Remove(DiscountTextBox.SelectionStart, DiscountTextBox.SelectionLength).Insert(DiscountTextBox.SelectionStart, e.Text);
+			if (int.TryParse(text, out int n) && n >= 0 && n <= 100) {
 				r = false;
 			} else {
 				r = true;

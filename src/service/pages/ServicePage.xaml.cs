@@ -66,6 +66,7 @@ namespace VetDesktop.service.pages {
 		/// Dispatcher.Invoke.
 		/// </summary>
 		private void ExportToExcelWorker(object state) {
+			Application ExcelApp = null;
 			try {
 				Dispatcher.Invoke(() => {
 					ExportToExcelImage.Visibility = Visibility.Hidden;
@@ -73,7 +74,7 @@ namespace VetDesktop.service.pages {
 					ExportToExcelButton.IsEnabled = false;
 				});
 
-				Application ExcelApp = new Application();
+				ExcelApp = new Application();
 				Workbook wb = ExcelApp.Workbooks.Add(Missing.Value);
 				Worksheet ws = (Worksheet)wb.Sheets[1];
 				ws.Name = "Услуги";
@@ -100,6 +101,8 @@ namespace VetDesktop.service.pages {
 				ExcelApp.Visible = true;
 				
 			} catch(Exception ex) {
+				// Excel started before the failure is closed, so no hidden instance is left running.
+				ExcelApp?.Quit();
 				Dispatcher.Invoke(() => ErrorsUtils.HandleError(ex, Window.GetWindow(this)));
 			}
 
@@ -147,8 +150,8 @@ namespace VetDesktop.service.pages {
 		private void OnServicesMouseDoubleClick(object sender, MouseEventArgs e) {
             if (ListViewServices.SelectedItems.Count > 0) {
                 foreach (Service item in ListViewServices.SelectedItems) {
-                    // The index refers to the list as currently shown, so UpdateService can put
-                    // the edited item back at the same place.
+                    // The index refers to the list as currently shown; UpdateService finds the
+                    // item again by Id, as the list may be searched or sorted meanwhile.
                     var service_dialog = new UpdateServiceDialog(item, Services.IndexOf(item));
                     service_dialog.Owner = Window.GetWindow(this);
                     service_dialog.Show();
@@ -157,12 +160,16 @@ namespace VetDesktop.service.pages {
         }
 
         /// <summary>
-        /// position indexes Services as it was when the dialog opened. SwapServices is searched by
-        /// Id instead because its order can differ.
+        /// position indexes Services as it was when the dialog opened, but the dialog is modeless and
+        /// a search or sort may have replaced Services since. Both lists are therefore searched by
+        /// Id; a service that the search now hides is changed in SwapServices alone.
         /// </summary>
         public void UpdateService(Service service, int position) {
-            Services.RemoveAt(position);
-            Services.Insert(position, service);
+            position = Services.ToList().FindIndex(ser => ser.Id == service.Id);
+            if (position >= 0) {
+                Services.RemoveAt(position);
+                Services.Insert(position, service);
+            }
             ListViewServices.Items.Refresh();
             // The loop stops right after changing the collection, because continuing to enumerate
             // a modified ObservableCollection throws.
