@@ -22,6 +22,11 @@ namespace VetDesktop.Tests
 
             Assert.Equal("2 года 3 месяца", pet.Age);
             Assert.Equal((2, 3), (pet.AgeYear, pet.AgeMonth));
+
+            // A Birthday of 0 is unknown: no age, the same in words as in numbers.
+            var unknown = new Pet { Birthday = 0 };
+            Assert.Equal("0 лет 0 месяцев", unknown.Age);
+            Assert.Equal((0, 0), (unknown.AgeYear, unknown.AgeMonth));
         }
 
         [Fact]

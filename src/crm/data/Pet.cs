@@ -162,8 +162,9 @@ namespace VetDesktop.crm.data
                 // year and month of the result minus one give whole years and months. For example,
                 // 400 days lands in February of year 2, giving 1 year 1 month. Because month
                 // lengths follow the calendar from year 1, the result can differ by a day or so
-                // from a calendar-exact age.
-                TimeSpan age = DateTime.Now.Subtract(BirthdayDateTime);
+                // from a calendar-exact age. A Birthday of 0 is unknown, as in AgeYear and
+                // AgeMonth, so the age is zero rather than the time since the epoch.
+                TimeSpan age = Birthday == 0 ? TimeSpan.Zero : DateTime.Now.Subtract(BirthdayDateTime);
                 DateTime ageTime = DateTime.MinValue + age;
 
                 // These resources must exist in the application resources, because a missing key
