@@ -141,6 +141,35 @@ namespace VetDesktop.Tests
         }
 
         [Fact]
+        public void ATitleChangedToAnotherAnalysisKeepsThatOneAlone()
+        {
+            var model = NewExamination(Resource("examinationBloodChemistry"));
+            model.Title = Resource("examinationClinicalBloodTest");
+            _ = model.Title;
+            model.RВС = "7";
+
+            Assert.Equal((Visibility.Collapsed, Visibility.Visible), (model.BloodChemistryVisibility, model.ClinicalBloodTestVisibility));
+            var reopened = Reopened(model);
+            _ = reopened.Title;
+            Assert.Equal(7f, reopened.ClinicalBloodTest.RВС);
+        }
+
+        [Fact]
+        public void TextTypedBeforeAnAnalysisTitleGivesAnEmptyAnalysis()
+        {
+            var model = new ExaminationViewModel(Pet, Client, null);
+            model.Content = "Кровь взята утром";
+            model.Title = Resource("examinationBloodChemistry");
+
+            Assert.Equal(Resource("examinationBloodChemistry"), model.Title);
+            Assert.Equal((Visibility.Visible, Visibility.Collapsed), (model.BloodChemistryVisibility, model.CommonExaminationVisibility));
+            model.Creatinine = "5";
+            var reopened = Reopened(model);
+            _ = reopened.Title;
+            Assert.Equal(5f, reopened.BloodChemistry.Creatinine);
+        }
+
+        [Fact]
         public void TextExaminationKeepsItsTemplateTextAndIgnoresAnalysisFields()
         {
             string title = Resource("examinationAbdomenUltrasound");

@@ -104,8 +104,8 @@ namespace VetDesktop.crm.models {
         public HematologicalAnalysis HematologicalAnalysis { get; set; }
 
         /// <summary>
-        /// These flags are set through the Is* properties, which the Title getter drives. Title
-        /// only ever sets a flag to true, never back to false.
+        /// These flags are set through the Is* properties, which the Title getter drives. The Title
+        /// getter only ever sets a flag to true; setting Title lowers them all.
         /// </summary>
         private bool isBloodChemistry;
         private bool isClinicalBloodTest;
@@ -130,8 +130,8 @@ namespace VetDesktop.crm.models {
         /// <summary>
         /// Raising the flag reloads BloodChemistry from Content and replaces the in-memory object.
         /// Lowering it keeps both the object and Content. Every set, even to the same value, raises
-        /// all section visibilities. Malformed JSON makes DeserializeObject throw, and because the
-        /// Title getter calls this setter, that exception surfaces from reading Title.
+        /// all section visibilities. Content that holds no test, such as free text typed before a
+        /// test title was chosen, keeps the object as it is (see ContentAs).
         /// </summary>
         public bool IsBloodChemistry {
             get { return isBloodChemistry; }
@@ -140,11 +140,24 @@ namespace VetDesktop.crm.models {
                 // With no stored content, as on a new record, the empty object from the
                 // constructor is kept rather than replaced.
                 if (Content != null && !TextUtils.IsEmpty(Content) && isBloodChemistry) {
-                    BloodChemistry = Newtonsoft.Json.JsonConvert.DeserializeObject<BloodChemistry>(Content);
+                    BloodChemistry = ContentAs(BloodChemistry);
                 }
                 // Raised after the reload, so visibility bindings re-evaluate against the already
                 // updated flag.
                 NotifyAllPropertiesChanged();
+            }
+        }
+
+        /// <summary>
+        /// Content read as the test T, or current when Content holds no test, such as free text
+        /// typed before a test title was chosen. The text then stays in Content until a field of
+        /// the test is edited.
+        /// </summary>
+        private T ContentAs<T>(T current) where T : class {
+            try {
+                return Newtonsoft.Json.JsonConvert.DeserializeObject<T>(Content) ?? current;
+            } catch (Newtonsoft.Json.JsonException) {
+                return current;
             }
         }
 
@@ -156,7 +169,7 @@ namespace VetDesktop.crm.models {
             set {
                 isClinicalBloodTest = value;
                 if (Content != null && !TextUtils.IsEmpty(Content) && isClinicalBloodTest) {
-                    ClinicalBloodTest = Newtonsoft.Json.JsonConvert.DeserializeObject<ClinicalBloodTest>(Content);
+                    ClinicalBloodTest = ContentAs(ClinicalBloodTest);
                 }
                 NotifyAllPropertiesChanged();
             }
@@ -170,7 +183,7 @@ namespace VetDesktop.crm.models {
             set {
                 isUrineTest = value;
                 if (Content != null && !TextUtils.IsEmpty(Content) && isUrineTest) {
-                    UrineTest = Newtonsoft.Json.JsonConvert.DeserializeObject<UrineTest>(Content);
+                    UrineTest = ContentAs(UrineTest);
                 }
                 NotifyAllPropertiesChanged();
             }
@@ -185,7 +198,7 @@ namespace VetDesktop.crm.models {
             set {
                 isElectolyteBloodCompositionTest = value;
                 if (Content != null && !TextUtils.IsEmpty(Content) && isElectolyteBloodCompositionTest) {
-                    ElectolyteBloodCompositionTest = Newtonsoft.Json.JsonConvert.DeserializeObject<ElectolyteBloodComposition>(Content);
+                    ElectolyteBloodCompositionTest = ContentAs(ElectolyteBloodCompositionTest);
                 }
                 NotifyAllPropertiesChanged();
             }
@@ -199,7 +212,7 @@ namespace VetDesktop.crm.models {
             set {
                 isLeucoformulaTest = value;
                 if (Content != null && !TextUtils.IsEmpty(Content) && isLeucoformulaTest) {
-                    Leucoformula = Newtonsoft.Json.JsonConvert.DeserializeObject<Leucoformula>(Content);
+                    Leucoformula = ContentAs(Leucoformula);
                 }
                 NotifyAllPropertiesChanged();
             }
@@ -213,7 +226,7 @@ namespace VetDesktop.crm.models {
             set {
                 isCortisolTest = value;
                 if (Content != null && !TextUtils.IsEmpty(Content) && isCortisolTest) {
-                    Cortisol = Newtonsoft.Json.JsonConvert.DeserializeObject<Cortisol>(Content);
+                    Cortisol = ContentAs(Cortisol);
                 }
                 NotifyAllPropertiesChanged();
             }
@@ -227,7 +240,7 @@ namespace VetDesktop.crm.models {
             set {
                 isT4Test = value;
                 if (Content != null && !TextUtils.IsEmpty(Content) && isT4Test) {
-                    T4 = Newtonsoft.Json.JsonConvert.DeserializeObject<T4>(Content);
+                    T4 = ContentAs(T4);
                 }
                 NotifyAllPropertiesChanged();
             }
@@ -241,7 +254,7 @@ namespace VetDesktop.crm.models {
             set {
                 isTTGTest = value;
                 if (Content != null && !TextUtils.IsEmpty(Content) && isTTGTest) {
-                    TTG = Newtonsoft.Json.JsonConvert.DeserializeObject<TTG>(Content);
+                    TTG = ContentAs(TTG);
                 }
                 NotifyAllPropertiesChanged();
             }
@@ -255,7 +268,7 @@ namespace VetDesktop.crm.models {
             set {
                 isEffusionFluidTest = value;
                 if (Content != null && !TextUtils.IsEmpty(Content) && isEffusionFluidTest) {
-                    EffusionFluid = Newtonsoft.Json.JsonConvert.DeserializeObject<EffusionFluid>(Content);
+                    EffusionFluid = ContentAs(EffusionFluid);
                 }
                 NotifyAllPropertiesChanged();
             }
@@ -269,7 +282,7 @@ namespace VetDesktop.crm.models {
             set {
                 isBloodTypeCatTest = value;
                 if (Content != null && !TextUtils.IsEmpty(Content) && isBloodTypeCatTest) {
-                    BloodTypeCat = Newtonsoft.Json.JsonConvert.DeserializeObject<BloodTypeCat>(Content);
+                    BloodTypeCat = ContentAs(BloodTypeCat);
                 }
                 NotifyAllPropertiesChanged();
             }
@@ -283,7 +296,7 @@ namespace VetDesktop.crm.models {
             set {
                 isBloodTypeDogTest = value;
                 if (Content != null && !TextUtils.IsEmpty(Content) && isBloodTypeDogTest) {
-                    BloodTypeDog = Newtonsoft.Json.JsonConvert.DeserializeObject<BloodTypeDog>(Content);
+                    BloodTypeDog = ContentAs(BloodTypeDog);
                 }
                 NotifyAllPropertiesChanged();
             }
@@ -297,7 +310,7 @@ namespace VetDesktop.crm.models {
             set {
                 isFeLVTest = value;
                 if (Content != null && !TextUtils.IsEmpty(Content) && isFeLVTest) {
-                    FeLV = Newtonsoft.Json.JsonConvert.DeserializeObject<FeLV>(Content);
+                    FeLV = ContentAs(FeLV);
                 }
                 NotifyAllPropertiesChanged();
             }
@@ -311,7 +324,7 @@ namespace VetDesktop.crm.models {
             set {
                 isFPVTest = value;
                 if (Content != null && !TextUtils.IsEmpty(Content) && isFPVTest) {
-                    FPV = Newtonsoft.Json.JsonConvert.DeserializeObject<FPV>(Content);
+                    FPV = ContentAs(FPV);
                 }
                 NotifyAllPropertiesChanged();
             }
@@ -325,7 +338,7 @@ namespace VetDesktop.crm.models {
             set {
                 isGIARDIATest = value;
                 if (Content != null && !TextUtils.IsEmpty(Content) && isGIARDIATest) {
-                    GIARDIA = Newtonsoft.Json.JsonConvert.DeserializeObject<GIARDIA>(Content);
+                    GIARDIA = ContentAs(GIARDIA);
                 }
                 NotifyAllPropertiesChanged();
             }
@@ -339,7 +352,7 @@ namespace VetDesktop.crm.models {
             set {
                 isHWTest = value;
                 if (Content != null && !TextUtils.IsEmpty(Content) && isHWTest) {
-                    HW = Newtonsoft.Json.JsonConvert.DeserializeObject<HW>(Content);
+                    HW = ContentAs(HW);
                 }
                 NotifyAllPropertiesChanged();
             }
@@ -353,7 +366,7 @@ namespace VetDesktop.crm.models {
             set {
                 isGIATest = value;
                 if (Content != null && !TextUtils.IsEmpty(Content) && isGIATest) {
-                    GIA = Newtonsoft.Json.JsonConvert.DeserializeObject<GIA>(Content);
+                    GIA = ContentAs(GIA);
                 }
                 NotifyAllPropertiesChanged();
             }
@@ -367,7 +380,7 @@ namespace VetDesktop.crm.models {
             set {
                 isCCVTest = value;
                 if (Content != null && !TextUtils.IsEmpty(Content) && isCCVTest) {
-                    CCV = Newtonsoft.Json.JsonConvert.DeserializeObject<CCV>(Content);
+                    CCV = ContentAs(CCV);
                 }
                 NotifyAllPropertiesChanged();
             }
@@ -381,7 +394,7 @@ namespace VetDesktop.crm.models {
             set {
                 isCPVTest = value;
                 if (Content != null && !TextUtils.IsEmpty(Content) && isCPVTest) {
-                    CPV = Newtonsoft.Json.JsonConvert.DeserializeObject<CPV>(Content);
+                    CPV = ContentAs(CPV);
                 }
                 NotifyAllPropertiesChanged();
             }
@@ -395,7 +408,7 @@ namespace VetDesktop.crm.models {
             set {
                 isHematologicalAnalysisTest = value;
                 if (Content != null && !TextUtils.IsEmpty(Content) && isHematologicalAnalysisTest) {
-                    HematologicalAnalysis = Newtonsoft.Json.JsonConvert.DeserializeObject<HematologicalAnalysis>(Content);
+                    HematologicalAnalysis = ContentAs(HematologicalAnalysis);
                 }
                 NotifyAllPropertiesChanged();
             }
@@ -623,10 +636,17 @@ namespace VetDesktop.crm.models {
                 return TextUtils.FirstCharToUpper(examination.Title);
             }
             // The title is capitalized before it is stored. A resource title starting with a
-            // lowercase letter can therefore never match a title entered here. Raising "Title"
-            // makes the binding read the getter again, which runs test detection right away.
+            // lowercase letter can therefore never match a title entered here. The flags of the
+            // previous title are lowered, so a title changed to another test shows and writes
+            // that test alone. Raising "Title" makes the binding read the getter again, which
+            // runs test detection right away.
             set {
+                isBloodChemistry = isClinicalBloodTest = isUrineTest = isElectolyteBloodCompositionTest =
+                    isLeucoformulaTest = isCortisolTest = isT4Test = isTTGTest = isEffusionFluidTest =
+                    isBloodTypeCatTest = isBloodTypeDogTest = isFeLVTest = isFPVTest = isGIARDIATest =
+                    isHWTest = isGIATest = isCCVTest = isCPVTest = isHematologicalAnalysisTest = false;
                 examination.Title = TextUtils.FirstCharToUpper(value);
+                NotifyAllPropertiesChanged();
                 NotifyPropertyChanged("Title");
             }
         }
