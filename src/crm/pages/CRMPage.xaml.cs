@@ -80,10 +80,12 @@ namespace VetDesktop.crm.pages
             var dialog = new AddClientDialog();
             if (dialog.ShowDialog() == true)
             {
-                // New clients go to the top of the paged list. This shifts Clients.Count by one,
-                // so the paging check `Clients.Count == offset + count` no longer matches. Further
-                // pages then stop loading until a refresh.
+                // New clients go to the top of the paged list, as the server lists them newest
+                // first. The offset moves on by one with them, so the paging check
+                // `Clients.Count == offset + count` still matches and the next page starts at the
+                // client that was last before.
                 Clients.Insert(0, dialog.Client);
+                offset++;
             }
         }
 
@@ -239,15 +241,22 @@ namespace VetDesktop.crm.pages
         /// <summary>
         /// Replaces the collection on each call instead of clearing it. An earlier call that is
         /// still awaiting fills its own instance and binds it last, so overlapping refreshes bind
-        /// whichever request finishes last. Exceptions from HospitalList are not caught here.
+        /// whichever request finishes last. A failed request is shown and leaves the list as it was.
         /// </summary>
         private async void UpdateHospitalAsync()
         {
-            HospitalPatients = new ObservableCollection<HospitalPatient>();
-            var items = await VetService.Instance.HospitalList(VetService.Session.Token);
-            foreach (var item in items)
-                HospitalPatients.Add(item);
-            ListViewHospital.ItemsSource = HospitalPatients;
+            try
+            {
+                var patients = HospitalPatients = new ObservableCollection<HospitalPatient>();
+                var items = await VetService.Instance.HospitalList(VetService.Session.Token);
+                foreach (var item in items)
+                    patients.Add(item);
+                ListViewHospital.ItemsSource = patients;
+            }
+            catch (Exception ex)
+            {
+                ErrorsUtils.HandleError(ex, Window.GetWindow(this));
+            }
         }
 
         private void OnKeyDownHandler(object sender, KeyEventArgs e)
@@ -598,6 +607,8 @@ namespace VetDesktop.crm.pages
             if (client == null) return;
             int petIndex = ((CRMTabsViewModel.Item)TabControl.SelectedItem).PetsSelectedTabIndex;
             int visitIndex = ((CRMTabsViewModel.Item)TabControl.SelectedItem).Pets[petIndex].VisitIndex;
+            // Nothing is opened while no visit is selected or the visits are still loading.
+            if (client.Pets[petIndex].Visits == null || visitIndex < 0 || visitIndex >= client.Pets[petIndex].Visits.Count) return;
             Visit visit = client.Pets[petIndex].Visits[visitIndex];
             
             var dialog = new AddVisitDialog(client.Pets[petIndex], client, visit);
@@ -696,7 +707,7 @@ namespace VetDesktop.crm.pages
         /// Requires write rights. The pet is removed from the current client locally. If the new
         /// owner has an open tab, the pet is appended there too. The selected pet index then moves
         /// back one, or to 0. For example, index 3 becomes 2, and both 0 and 1 become 0. Any
-        /// exception is ignored.
+        /// exception is shown.
         /// </summary>
         private void OnOwnerChange(object sender, EventArgs e)
         {
@@ -743,9 +754,9 @@ namespace VetDesktop.crm.pages
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                ErrorsUtils.HandleError(ex, Window.GetWindow(this));
             }
         }
 
@@ -978,7 +989,9 @@ namespace VetDesktop.crm.pages
                 MessageBox.Show("Проблема с получением информации о клиенте");
                 return;
             }
-            var petTmp = client.Pets[((CRMTabsViewModel.Item)TabControl.SelectedItem).PetsSelectedTabIndex];
+            int petIndex = ((CRMTabsViewModel.Item)TabControl.SelectedItem).PetsSelectedTabIndex;
+            // A client with no pets has no selected pet to write the documents for.
+            var petTmp = petIndex >= 0 && petIndex < client.Pets.Count ? client.Pets[petIndex] : null;
             if (petTmp == null)
             {
                 MessageBox.Show("Проблема с получением информации о питомце");
@@ -991,7 +1004,7 @@ namespace VetDesktop.crm.pages
         private async void OnPetUpdateAsync(object sender, EventArgs e)
         {
             Client client = GetSelectedClient();
-            if (client == null) return;
+            if (client == null || client.Pets == null || client.Pets.Count == 0) return;
             int petIndex = ((CRMTabsViewModel.Item)TabControl.SelectedItem).PetsSelectedTabIndex;
             var dialog = new UpdatePetDialog(client.Pets[petIndex]);
             if (dialog.ShowDialog() == true)
@@ -1073,7 +1086,7 @@ namespace VetDesktop.crm.pages
 
         /// <summary>
         /// The button is disabled during creation to avoid duplicate payments. It is re-enabled
-        /// only on the success path; every early return and error leaves it disabled. With several
+        /// when the creation ends, whether it succeeded, returned early or failed. With several
         /// pets the user picks one. Cancelling that dialog creates a payment with no pet
         /// (Payment.NO_PET_ID).
         /// </summary>
@@ -1125,7 +1138,10 @@ namespace VetDesktop.crm.pages
                 ErrorsUtils.HandleError(ex, Window.GetWindow(this));
                 return;
             }
-            ((Control)sender).IsEnabled = true;
+            finally
+            {
+                ((Control)sender).IsEnabled = true;
+            }
         }
 
         private void OnSchedulerClick(object sender, RoutedEventArgs e)
@@ -1182,7 +1198,7 @@ namespace VetDesktop.crm.pages
         private async void OnConfidantUpdateAsync(object sender, EventArgs e)
         {
             Client client = GetSelectedClient();
-            if (client == null) return;
+            if (client == null || client.Confidants == null || client.Confidants.Count == 0) return;
             int confidantIndex = ((CRMTabsViewModel.Item)TabControl.SelectedItem).ConfidantsSelectedTabIndex;
             var dialog = new UpdateConfidantDialog(client.Confidants[confidantIndex]);
             if (dialog.ShowDialog() == true)
