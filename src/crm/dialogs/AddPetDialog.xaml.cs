@@ -96,8 +96,10 @@ namespace VetDesktop.crm.dialogs
         {
             try
             {
-                if (Convert.ToInt32(YearTextBox.Text + e.Text) >= 0 &&
-                    Convert.ToInt32(YearTextBox.Text + e.Text) <= 150)
+                // The typed text replaces the selection at the caret.
+                string text = YearTextBox.Text.Remove(YearTextBox.SelectionStart, YearTextBox.SelectionLength).Insert(YearTextBox.SelectionStart, e.Text);
+                if (Convert.ToInt32(text) >= 0 &&
+                    Convert.ToInt32(text) <= 150)
                 {
                     e.Handled = false;
                 }
@@ -120,8 +122,10 @@ namespace VetDesktop.crm.dialogs
         {
             try
             {
-                if (Convert.ToInt32(MonthTextBox.Text + e.Text) >= 0 &&
-                    Convert.ToInt32(MonthTextBox.Text + e.Text) <= 11)
+                // The typed text replaces the selection at the caret.
+                string text = MonthTextBox.Text.Remove(MonthTextBox.SelectionStart, MonthTextBox.SelectionLength).Insert(MonthTextBox.SelectionStart, e.Text);
+                if (Convert.ToInt32(text) >= 0 &&
+                    Convert.ToInt32(text) <= 11)
                 {
                     e.Handled = false;
                 }

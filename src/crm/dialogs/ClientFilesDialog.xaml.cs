@@ -125,8 +125,8 @@ namespace VetDesktop.crm.dialogs
                     string subject = $"Ветеринарная клиника Ромашка: файлы исследований ";
                     string body = $"{Client.Fullname}<br><br>Высылаем Вам файлы исследований.<br>Документы доступны по ссылкам в течении месяца: <br><br>{linkOfFiles}<br><br>Подписывайтесь на наши страницы в соц сетях:<br>ВКонтакте: https://vk.com/sampleclinic";
                     // Opens the default mail handler; the subject and body go into the mailto URI
-                    // exactly as built above.
-                    System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo($"mailto:{Client.Email}?subject={subject}&body={body}") { UseShellExecute = true });
+                    // escaped, so ampersands, hashes and quotes in them stay part of the text.
+                    System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo($"mailto:{Client.Email}?subject={Uri.EscapeDataString(subject)}&body={Uri.EscapeDataString(body)}") { UseShellExecute = true });
                 }
             }
         }

@@ -111,9 +111,10 @@ namespace VetDesktop.crm.dialogs
                 document.Replace("<DATE>", DateTime.Now.ToString("dd.MM.yyyy"), true, true);
 
                 // Colons are dropped because Windows does not allow them in file names, and spaces
-                // become underscores. The output is always saved as .docx in the working
-                // directory, even when the template is .doc.
-                string newFile = $"Consent_{DateTime.Now.ToLocalTime().ToString() + ".docx"}".Replace(" ", "_").Replace(":", "");
+                // become underscores. The template's name keeps two documents made in the same
+                // second apart. The output is always saved as .docx in the working directory, even
+                // when the template is .doc.
+                string newFile = $"Consent_{System.IO.Path.GetFileNameWithoutExtension(path)}_{DateTime.Now.ToLocalTime().ToString() + ".docx"}".Replace(" ", "_").Replace(":", "");
                 document.SaveToFile(newFile, FileFormat.Docx);
                 document.Close();
 

@@ -76,11 +76,15 @@ namespace VetDesktop.crm.dialogs
             else
             {
                 Model.Sex = ComboBoxSex.SelectedIndex + 1;
-                // With no change, DialogResult is not set and the dialog stays open.
+                // With no change, the dialog closes with nothing to save.
                 if (!InitialPet.Equals(Model.GetPet()))
                 {
                     this.Pet = Model.GetPet();
                     DialogResult = true;
+                }
+                else
+                {
+                    DialogResult = false;
                 }
             }
         }
@@ -93,8 +97,10 @@ namespace VetDesktop.crm.dialogs
         {
             try
             {
-                if (Convert.ToInt32(YearTextBox.Text + e.Text) >= 0 &&
-                    Convert.ToInt32(YearTextBox.Text + e.Text) <= 150)
+                // The typed text replaces the selection at the caret.
+                string text = YearTextBox.Text.Remove(YearTextBox.SelectionStart, YearTextBox.SelectionLength).Insert(YearTextBox.SelectionStart, e.Text);
+                if (Convert.ToInt32(text) >= 0 &&
+                    Convert.ToInt32(text) <= 150)
                 {
                     e.Handled = false;
                 }
@@ -117,8 +123,10 @@ namespace VetDesktop.crm.dialogs
         {
             try
             {
-                if (Convert.ToInt32(MonthTextBox.Text + e.Text) >= 0 &&
-                    Convert.ToInt32(MonthTextBox.Text + e.Text) <= 11)
+                // The typed text replaces the selection at the caret.
+                string text = MonthTextBox.Text.Remove(MonthTextBox.SelectionStart, MonthTextBox.SelectionLength).Insert(MonthTextBox.SelectionStart, e.Text);
+                if (Convert.ToInt32(text) >= 0 &&
+                    Convert.ToInt32(text) <= 11)
                 {
                     e.Handled = false;
                 }
