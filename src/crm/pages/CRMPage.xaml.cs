@@ -1004,7 +1004,7 @@ namespace VetDesktop.crm.pages
         private async void OnPetUpdateAsync(object sender, EventArgs e)
         {
             Client client = GetSelectedClient();
-            if (client == null || client.Pets == null || client.Pets.Count == 0) return;
+            if (client == null) return;
             int petIndex = ((CRMTabsViewModel.Item)TabControl.SelectedItem).PetsSelectedTabIndex;
             var dialog = new UpdatePetDialog(client.Pets[petIndex]);
             if (dialog.ShowDialog() == true)
