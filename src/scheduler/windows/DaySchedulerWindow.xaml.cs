@@ -43,10 +43,20 @@ namespace VetDesktop.scheduler.windows
                 // Running as a background thread means a pending request does not keep the process
                 // alive after the windows close.
                 System.Threading.Thread.CurrentThread.IsBackground = true;
-                // Result blocks this worker, not the UI, until the request completes.
-                var events = new System.Collections.ObjectModel.ObservableCollection<Event>(VetService.Instance.SchedulerEventListByOwner(VetService.Session.Token, From, To, User.Id).Result);
-                // Scheduler is assigned only on the UI thread, through the dispatcher.
-                this.Dispatcher.Invoke(new Action(delegate { Scheduler.Events = events; }));
+                try
+                {
+                    // Result blocks this worker, not the UI, until the request completes.
+                    var events = new System.Collections.ObjectModel.ObservableCollection<Event>(VetService.Instance.SchedulerEventListByOwner(VetService.Session.Token, From, To, User.Id).Result);
+                    // Scheduler is assigned only on the UI thread, through the dispatcher.
+                    this.Dispatcher.Invoke(new Action(delegate { Scheduler.Events = events; }));
+                }
+                catch (Exception ex)
+                {
+                    this.Dispatcher.Invoke(new Action(() =>
+                    {
+                        ErrorsUtils.HandleError(ex, Window.GetWindow(this));
+                    }));
+                }
             })).Start();
         }
 
@@ -67,9 +77,11 @@ namespace VetDesktop.scheduler.windows
 
         private void OnScheduleDoubleClick(object sender, DateTime date)
         {
-            // This permission is checked on the logged-in user, not on the user whose calendar is
-            // shown.
-            if (!VetService.User.CanHandleOwnSchedulerEvents()) return;
+            // Adding requires own-event permission. Without global permission, it is also limited
+            // to the user's own calendar.
+            if (!VetService.User.CanHandleOwnSchedulerEvents() ||
+                !VetService.User.CanHandleGlobalSchedulerEvents() && VetService.User.Id != User.Id)
+                return;
 
             AddEventDialog dialog = new AddEventDialog(date, User.Id, null);
             dialog.Owner = Window.GetWindow(this);
