@@ -16,10 +16,15 @@ namespace VetDesktop.scheduler.windows
     public partial class MySchedulerWindow : Window
     {
         /// <summary>
-        /// This holds the last loaded list. It is replaced by the worker thread and then handed to
-        /// Scheduler on the UI thread.
+        /// This holds the last loaded list. It is replaced on the UI thread, when the load that
+        /// fetched it is still the latest one, and then handed to Scheduler.
         /// </summary>
         private ObservableCollection<Event> Events { get; set; }
+
+        /// <summary>
+        /// Counts the loads started, so that a load overtaken by a later one shows nothing.
+        /// </summary>
+        private int loads;
 
         public MySchedulerWindow()
         {
@@ -39,12 +44,28 @@ namespace VetDesktop.scheduler.windows
             // must not touch Scheduler.
             long From = from();
             long To = to();
+            int load = ++loads;
             new System.Threading.Thread(new System.Threading.ThreadStart(delegate
             {
                 System.Threading.Thread.CurrentThread.IsBackground = true;
-                // Events are always loaded for the logged-in user.
-                Events = new ObservableCollection<Event>(VetService.Instance.SchedulerEventListByOwner(VetService.Session.Token, From, To, VetService.User.Id).Result);
-                this.Dispatcher.Invoke(new Action(delegate { Scheduler.Events = Events; }));
+                try
+                {
+                    // Events are always loaded for the logged-in user.
+                    var events = new ObservableCollection<Event>(VetService.Instance.SchedulerEventListByOwner(VetService.Session.Token, From, To, VetService.User.Id).Result);
+                    this.Dispatcher.Invoke(new Action(delegate
+                    {
+                        if (load != loads) return;
+                        Events = events;
+                        Scheduler.Events = Events;
+                    }));
+                }
+                catch (Exception ex)
+                {
+                    this.Dispatcher.Invoke(new Action(() =>
+                    {
+                        ErrorsUtils.HandleError(ex, Window.GetWindow(this));
+                    }));
+                }
             })).Start();
         }
 
@@ -79,8 +100,9 @@ namespace VetDesktop.scheduler.windows
             if (Scheduler.Mode == Mode.Week) return;
             Mode before = Scheduler.Mode;
             Scheduler.Mode = Mode.Week;
-            // A week is wider than a single day, so events are reloaded when leaving Day mode.
-            if (before == Mode.Day)
+            // A week is wider than a single day and may run past the loaded month, so events are
+            // reloaded unless the week lies inside that month.
+            if (before == Mode.Day || DateUtils.StartOfWeek(Scheduler.SelectedDate, DayOfWeek.Monday).Month != DateUtils.EndOfWeek(Scheduler.SelectedDate, DayOfWeek.Monday).Month)
                 LoadEvents();
         }
 
