@@ -24,10 +24,15 @@ namespace VetDesktop.scheduler.pages
     {
         
         /// <summary>
-        /// This holds per-owner event lists from the last load. It is replaced on the worker
-        /// thread.
+        /// This holds per-owner event lists from the last load. It is replaced on the UI thread,
+        /// and only by the latest load.
         /// </summary>
         private List<UserSchedulerEvents> Events { get; set; }
+
+        /// <summary>
+        /// Counts the loads started, so that a load overtaken by a later one shows nothing.
+        /// </summary>
+        private int loads;
 
         private List<User> Users { get; set; }
 
@@ -100,6 +105,7 @@ namespace VetDesktop.scheduler.pages
 
         private void LoadEvents()
         {
+            int load = ++loads;
             new System.Threading.Thread(new System.Threading.ThreadStart(delegate
             {
                 System.Threading.Thread.CurrentThread.IsBackground = true;
@@ -107,14 +113,19 @@ namespace VetDesktop.scheduler.pages
                 {
                     // One request fetches the events of all users for the single day held in
                     // Current.
-                    Events = VetService.Instance.SchedulerEventListNoMiss(VetService.Session.Token, from(), to()).Result;
+                    var events = VetService.Instance.SchedulerEventListNoMiss(VetService.Session.Token, from(), to()).Result;
                     for(int i = 0; i < SchedulerList.Count; i++)
                     {
                         // Guards against Users being shorter than SchedulerList.
                         if (Users.Count <= i) break;
                         // Invoke is synchronous, so the captured i still holds this iteration's
                         // value when the lambda runs.
-                        this.Dispatcher.Invoke(new Action(() => { GetEventsByUser(Users[i], SchedulerList[i], NamesPanel.Children[i]);}));
+                        this.Dispatcher.Invoke(new Action(() =>
+                        {
+                            if (load != loads) return;
+                            Events = events;
+                            GetEventsByUser(Users[i], SchedulerList[i], NamesPanel.Children[i]);
+                        }));
                     }
                 }
                 catch (Exception ex)
