@@ -245,29 +245,39 @@ namespace VetDesktop.scheduler.dialogs
         }
 
         /// <summary>
-        /// Unchecking goes back to offering only doctors free in the fixed interval; unlike the fix
-        /// button it has no catch, so a server error escapes the handler.
+        /// Unchecking goes back to offering only doctors free in the fixed interval. When none is
+        /// free, or the request fails, the dialog returns to edit-time mode, as the fix button
+        /// leaves it, so that no busy doctor can be saved.
         /// </summary>
         private void OnTimeUnchecked(object sender, RoutedEventArgs e)
         {
-            List<User> users = SortHelper.SortUsers(VetService.Instance.SchedulerFreeUsersListHandler(VetService.Session.Token, DateUtils.ConvertDateTimeToLong(Model.Start), DateUtils.ConvertDateTimeToLong(Model.End)).Result);
-            Users = new List<User>();
-            foreach (User user in users)
+            try
             {
-                if (user.GetRights() != User.UserRights.ADMINISTRATOR)
+                List<User> users = SortHelper.SortUsers(VetService.Instance.SchedulerFreeUsersListHandler(VetService.Session.Token, DateUtils.ConvertDateTimeToLong(Model.Start), DateUtils.ConvertDateTimeToLong(Model.End)).Result);
+                Users = new List<User>();
+                foreach (User user in users)
                 {
-                    Users.Add(user);
+                    if (user.GetRights() != User.UserRights.ADMINISTRATOR)
+                    {
+                        Users.Add(user);
+                    }
+                }
+                if (Users.Count == 0)
+                {
+                    System.Windows.MessageBox.Show("В выбранное время все врачи заняты. Попробуйте указать другое время");
+                    ((System.Windows.Controls.Control)sender).IsEnabled = true;
+                    BtnChangeTimeClick(sender, e);
+                }
+                else
+                {
+                    ComboBoxUsers.ItemsSource = GetUserNames();
+                    ComboBoxUsers.SelectedIndex = GetOwnerId();
                 }
             }
-            if (Users.Count == 0)
+            catch (Exception exception)
             {
-                System.Windows.MessageBox.Show("В выбранное время все врачи заняты. Попробуйте указать другое время");
-                ((System.Windows.Controls.Control)sender).IsEnabled = true;
-            }
-            else
-            {
-                ComboBoxUsers.ItemsSource = GetUserNames();
-                ComboBoxUsers.SelectedIndex = GetOwnerId();
+                BtnChangeTimeClick(sender, e);
+                ErrorsUtils.HandleError(exception, GetWindow(this));
             }
         }
 
