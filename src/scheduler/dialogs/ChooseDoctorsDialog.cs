@@ -52,6 +52,7 @@ namespace VetDesktop.scheduler.dialogs
                     CheckBox button = new CheckBox
                     {
                         Content = doctor.FullFullname,
+                        Tag = doctor,
                         Margin = new Thickness(5),
                         IsChecked = doctor.Id == CurrentDoctor.Id
                     };
@@ -76,9 +77,9 @@ namespace VetDesktop.scheduler.dialogs
                     {
                         foreach (User doctor in AllDoctors)
                         {
-                            // Boxes are matched to doctors by FullFullname, so of two doctors
-                            // sharing that text the first is always picked.
-                            if (checkBox.Content.Equals(doctor.FullFullname))
+                            // Boxes are matched to doctors by the doctor each box was made for,
+                            // so two doctors sharing a FullFullname stay apart.
+                            if (ReferenceEquals(checkBox.Tag, doctor))
                             {
                                 Doctors.Add(doctor);
                                 break;

@@ -21,14 +21,15 @@ namespace VetDesktop.scheduler.models
         public event PropertyChangedEventHandler PropertyChanged;
 
         public EventViewModel(System.DateTime day, long owner, Client client) {
-            // One hour by default, but at 23:xx that would cross midnight: 23:00 gives 23:59, any
-            // other minute m gives m + 29, e.g. 23:30 gives 23:59 and 23:15 gives 23:44.
+            // One hour by default, but at 23:xx that would cross midnight: 23:00 gives 23:59, a
+            // minute m up to 30 gives m + 29, e.g. 23:30 gives 23:59 and 23:15 gives 23:44, and a
+            // later minute gives 23:59 too.
             schedulerEvent = new SchedulerEvent
             {
                 Doctor = owner,
                 Start = day,
                 End = day.Hour == 23 ? 
-                    day.AddMinutes(day.Minute == 0 ? 59 : 29) :
+                    day.AddMinutes(day.Minute == 0 || day.Minute > 30 ? 59 - day.Minute : 29) :
                     day.AddHours(1),
 
             };
