@@ -103,8 +103,8 @@ namespace VetDesktop.scheduler.dialogs
         }
 
         /// <summary>
-        /// The index is turned into a name and the name back into a user, so two users with the
-        /// same Fullname resolve to the first of them.
+        /// The index is turned into a name and the name back into the user at that index, so two
+        /// users with the same Fullname stay apart.
         /// </summary>
         private User GetUserById(int id)
         {
@@ -115,7 +115,7 @@ namespace VetDesktop.scheduler.dialogs
             string name = GetUserNames()[id];
             foreach (User user in Users)
             {
-                if (user.Fullname.Equals(name))
+                if (user.Fullname.Equals(name) && Users.IndexOf(user) == id)
                 {
                     return user;
                 }
