@@ -87,10 +87,11 @@ namespace Spire.Doc
             document.Clone(fileName).Dispose();
         }
 
+        // A template that failed to load leaves nothing, or only the stream, to release.
         public void Close()
         {
-            document.Dispose();
-            stream.Dispose();
+            document?.Dispose();
+            stream?.Dispose();
         }
     }
 }

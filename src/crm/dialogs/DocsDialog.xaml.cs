@@ -78,9 +78,9 @@ namespace VetDesktop.crm.dialogs
         {
             string path = (string)parameterObj;
 
+            Document document = new Document();
             try
             {
-                Document document = new Document();
                 document.LoadFromFile(path);
 
                 crm.data.Address address = Client.Address;
@@ -116,7 +116,6 @@ namespace VetDesktop.crm.dialogs
                 // when the template is .doc.
                 string newFile = $"Consent_{System.IO.Path.GetFileNameWithoutExtension(path)}_{DateTime.Now.ToLocalTime().ToString() + ".docx"}".Replace(" ", "_").Replace(":", "");
                 document.SaveToFile(newFile, FileFormat.Docx);
-                document.Close();
 
                 // Opens the filled document with the application associated with .docx.
                 System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(newFile) { UseShellExecute = true });
@@ -126,6 +125,10 @@ namespace VetDesktop.crm.dialogs
                 // Any failure, including a null client or pet field, is reported as missing data,
                 // with the exception message appended.
                 MessageBox.Show("Недостаточно данных о клиенте или питомце! Пожалуйста, заполните все данные! (имя, адрес, телефон, питомец)" + " (" + ex.Message + ")");
+            }
+            finally
+            {
+                document.Close();
             }
         }
 

@@ -912,9 +912,9 @@ namespace VetDesktop.crm.pages
             new Thread(new ThreadStart(() =>
             {
                 Thread.CurrentThread.IsBackground = true;
+                Document document = new Document();
                 try
                 {
-                    Document document = new Document();
                     document.LoadFromFile(contract);
                     // The replace flags differ: the phone uses whole-word false, while all other
                     // tags use whole-word true.
@@ -970,13 +970,16 @@ namespace VetDesktop.crm.pages
                     string result = "Сontract_" + DateTime.Now.ToLocalTime().ToString() + ".docx";
                     result = result.Replace(" ", "_").Replace(":", "");
                     document.SaveToFile(result, FileFormat.Docx);
-                    document.Close();
                     Process.Start(new ProcessStartInfo(result) { UseShellExecute = true });
                 }
                 catch (Exception ex)
                 {
                     // The message box is shown from the worker thread.
                     System.Windows.MessageBox.Show("Недостаточно данных о клиенте! Пожалуйста, заполните все данные! (" + ex.Message + ")");
+                }
+                finally
+                {
+                    document.Close();
                 }
             })).Start();
         }
