@@ -19,8 +19,8 @@ namespace VetDesktop.storage.dialogs
         /// <summary>
         /// Accepts the keystroke only if the barcode text plus the typed characters still parses as
         /// a non-negative Int64, so a 13-digit product barcode fits. Letters, a lone minus sign and
-        /// values past the Int64 range all throw and are blocked. The typed text is checked as if appended at the end, whatever the
-        /// caret position.
+        /// values past the Int64 range all throw and are blocked. The typed text is checked as if
+        /// appended at the end, whatever the caret position.
         /// </summary>
         private void NumberValidationTextBox(object sender, TextCompositionEventArgs e)
         {
