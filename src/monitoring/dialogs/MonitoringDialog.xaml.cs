@@ -106,16 +106,16 @@ namespace VetDesktop.monitoring.dialogs
         {
             // .Result blocks the UI thread until the server answers. A null result counts as a
             // failed save.
-            Monitor m = VetService.Instance.MonitorUpdate(VetService.Session.Token, Monitor).Result;
-            if (m != null)
+            Monitor response = VetService.Instance.MonitorUpdate(VetService.Session.Token, Monitor).Result;
+            if (response != null)
             {
                 Save.IsEnabled = false;
                 SaveImage.IsEnabled = false;
             }
             else
             {
-                MessageBoxResult b = MessageBox.Show("Изменения не сохранены, попробовать ещё раз?", "Ошибка сохранения", MessageBoxButton.YesNo);
-                if (b == MessageBoxResult.No)
+                MessageBoxResult messageBoxResult = MessageBox.Show("Изменения не сохранены, попробовать ещё раз?", "Ошибка сохранения", MessageBoxButton.YesNo);
+                if (messageBoxResult == MessageBoxResult.No)
                 {
                     // Answering No drops the unsaved state, so the window can then close without
                     // saving.
