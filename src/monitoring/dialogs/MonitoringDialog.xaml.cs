@@ -381,7 +381,7 @@ namespace VetDesktop.monitoring.dialogs
             {
                 Header = Name
             };
-            Binding b = new Binding
+            Binding binding = new Binding
             {
                 Mode = BindingMode.TwoWay,
                 UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged
@@ -392,59 +392,59 @@ namespace VetDesktop.monitoring.dialogs
                     // The name is stored on the first data row only. That is where the constructor
                     // and the export look it up.
                     Monitor.Data[0].ReserveName0 = Name;
-                    b.Path = new PropertyPath(nameof(MonitorData.Reserve0));
+                    binding.Path = new PropertyPath(nameof(MonitorData.Reserve0));
                     break;
 
                 case 1:
                     Monitor.Data[0].ReserveName1 = Name;
-                    b.Path = new PropertyPath(nameof(MonitorData.Reserve1));
+                    binding.Path = new PropertyPath(nameof(MonitorData.Reserve1));
                     break;
 
                 case 2:
                     Monitor.Data[0].ReserveName2 = Name;
-                    b.Path = new PropertyPath(nameof(MonitorData.Reserve2));
+                    binding.Path = new PropertyPath(nameof(MonitorData.Reserve2));
                     break;
 
                 case 3:
                     Monitor.Data[0].ReserveName3 = Name;
-                    b.Path = new PropertyPath(nameof(MonitorData.Reserve3));
+                    binding.Path = new PropertyPath(nameof(MonitorData.Reserve3));
                     break;
 
                 case 4:
                     Monitor.Data[0].ReserveName4 = Name;
-                    b.Path = new PropertyPath(nameof(MonitorData.Reserve4));
+                    binding.Path = new PropertyPath(nameof(MonitorData.Reserve4));
                     break;
 
                 case 5:
                     Monitor.Data[0].ReserveName5 = Name;
-                    b.Path = new PropertyPath(nameof(MonitorData.Reserve5));
+                    binding.Path = new PropertyPath(nameof(MonitorData.Reserve5));
                     break;
 
                 case 6:
                     Monitor.Data[0].ReserveName6 = Name;
-                    b.Path = new PropertyPath(nameof(MonitorData.Reserve6));
+                    binding.Path = new PropertyPath(nameof(MonitorData.Reserve6));
                     break;
 
                 case 7:
                     Monitor.Data[0].ReserveName7 = Name;
-                    b.Path = new PropertyPath(nameof(MonitorData.Reserve7));
+                    binding.Path = new PropertyPath(nameof(MonitorData.Reserve7));
                     break;
 
                 case 8:
                     Monitor.Data[0].ReserveName8 = Name;
-                    b.Path = new PropertyPath(nameof(MonitorData.Reserve8));
+                    binding.Path = new PropertyPath(nameof(MonitorData.Reserve8));
                     break;
 
                 case 9:
                     Monitor.Data[0].ReserveName9 = Name;
-                    b.Path = new PropertyPath(nameof(MonitorData.Reserve9));
+                    binding.Path = new PropertyPath(nameof(MonitorData.Reserve9));
                     break;
 
                 default:
                     MessageBox.Show("Вы можете добавить не более 10-ти дополнительных полей.");
                     return;
             }
-            column.Binding = b;
+            column.Binding = binding;
             // New columns get the same TextChanged hook as the XAML columns, so editing them also
             // enables Save.
             column.EditingElementStyle = new Style(typeof(TextBox))
@@ -475,7 +475,7 @@ namespace VetDesktop.monitoring.dialogs
             {
                 Header = Name
             };
-            Binding b = new Binding
+            Binding binding = new Binding
             {
                 Mode = BindingMode.TwoWay,
                 UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged
@@ -483,50 +483,50 @@ namespace VetDesktop.monitoring.dialogs
             switch (number)
             {
                 case 0:
-                    b.Path = new PropertyPath(nameof(MonitorData.Reserve0));
+                    binding.Path = new PropertyPath(nameof(MonitorData.Reserve0));
                     break;
 
                 case 1:
-                    b.Path = new PropertyPath(nameof(MonitorData.Reserve1));
+                    binding.Path = new PropertyPath(nameof(MonitorData.Reserve1));
                     break;
 
                 case 2:
-                    b.Path = new PropertyPath(nameof(MonitorData.Reserve2));
+                    binding.Path = new PropertyPath(nameof(MonitorData.Reserve2));
                     break;
 
                 case 3:
-                    b.Path = new PropertyPath(nameof(MonitorData.Reserve3));
+                    binding.Path = new PropertyPath(nameof(MonitorData.Reserve3));
                     break;
 
                 case 4:
-                    b.Path = new PropertyPath(nameof(MonitorData.Reserve4));
+                    binding.Path = new PropertyPath(nameof(MonitorData.Reserve4));
                     break;
 
                 case 5:
-                    b.Path = new PropertyPath(nameof(MonitorData.Reserve5));
+                    binding.Path = new PropertyPath(nameof(MonitorData.Reserve5));
                     break;
 
                 case 6:
-                    b.Path = new PropertyPath(nameof(MonitorData.Reserve6));
+                    binding.Path = new PropertyPath(nameof(MonitorData.Reserve6));
                     break;
 
                 case 7:
-                    b.Path = new PropertyPath(nameof(MonitorData.Reserve7));
+                    binding.Path = new PropertyPath(nameof(MonitorData.Reserve7));
                     break;
 
                 case 8:
-                    b.Path = new PropertyPath(nameof(MonitorData.Reserve8));
+                    binding.Path = new PropertyPath(nameof(MonitorData.Reserve8));
                     break;
 
                 case 9:
-                    b.Path = new PropertyPath(nameof(MonitorData.Reserve9));
+                    binding.Path = new PropertyPath(nameof(MonitorData.Reserve9));
                     break;
 
                 default:
                     MessageBox.Show("Вы можете добавить не более 10-ти дополнительных полей.");
                     return;
             }
-            column.Binding = b;
+            column.Binding = binding;
             column.EditingElementStyle = new Style(typeof(TextBox))
             {
                 Setters = {
