@@ -375,11 +375,11 @@ namespace VetDesktop.monitoring.dialogs
         /// Assigns the name to the reserve slot given by reserveCount and binds a new column to it.
         /// Once all 10 slots are taken, it only shows the limit message and changes nothing.
         /// </summary>
-        private void AddReserve(string Name)
+        private void AddReserve(string name)
         {
             DataGridTextColumn column = new DataGridTextColumn
             {
-                Header = Name
+                Header = name
             };
             Binding binding = new Binding
             {
@@ -391,52 +391,52 @@ namespace VetDesktop.monitoring.dialogs
                 case 0:
                     // The name is stored on the first data row only. That is where the constructor
                     // and the export look it up.
-                    Monitor.Data[0].ReserveName0 = Name;
+                    Monitor.Data[0].ReserveName0 = name;
                     binding.Path = new PropertyPath(nameof(MonitorData.Reserve0));
                     break;
 
                 case 1:
-                    Monitor.Data[0].ReserveName1 = Name;
+                    Monitor.Data[0].ReserveName1 = name;
                     binding.Path = new PropertyPath(nameof(MonitorData.Reserve1));
                     break;
 
                 case 2:
-                    Monitor.Data[0].ReserveName2 = Name;
+                    Monitor.Data[0].ReserveName2 = name;
                     binding.Path = new PropertyPath(nameof(MonitorData.Reserve2));
                     break;
 
                 case 3:
-                    Monitor.Data[0].ReserveName3 = Name;
+                    Monitor.Data[0].ReserveName3 = name;
                     binding.Path = new PropertyPath(nameof(MonitorData.Reserve3));
                     break;
 
                 case 4:
-                    Monitor.Data[0].ReserveName4 = Name;
+                    Monitor.Data[0].ReserveName4 = name;
                     binding.Path = new PropertyPath(nameof(MonitorData.Reserve4));
                     break;
 
                 case 5:
-                    Monitor.Data[0].ReserveName5 = Name;
+                    Monitor.Data[0].ReserveName5 = name;
                     binding.Path = new PropertyPath(nameof(MonitorData.Reserve5));
                     break;
 
                 case 6:
-                    Monitor.Data[0].ReserveName6 = Name;
+                    Monitor.Data[0].ReserveName6 = name;
                     binding.Path = new PropertyPath(nameof(MonitorData.Reserve6));
                     break;
 
                 case 7:
-                    Monitor.Data[0].ReserveName7 = Name;
+                    Monitor.Data[0].ReserveName7 = name;
                     binding.Path = new PropertyPath(nameof(MonitorData.Reserve7));
                     break;
 
                 case 8:
-                    Monitor.Data[0].ReserveName8 = Name;
+                    Monitor.Data[0].ReserveName8 = name;
                     binding.Path = new PropertyPath(nameof(MonitorData.Reserve8));
                     break;
 
                 case 9:
-                    Monitor.Data[0].ReserveName9 = Name;
+                    Monitor.Data[0].ReserveName9 = name;
                     binding.Path = new PropertyPath(nameof(MonitorData.Reserve9));
                     break;
 
@@ -469,11 +469,11 @@ namespace VetDesktop.monitoring.dialogs
         /// Restores a column for a slot that already has a name when the dialog opens. Unlike
         /// AddReserve, it does not touch the name or the unsaved state.
         /// </summary>
-        private void SetReserve(int number, string Name)
+        private void SetReserve(int number, string name)
         {
             DataGridTextColumn column = new DataGridTextColumn
             {
-                Header = Name
+                Header = name
             };
             Binding binding = new Binding
             {
