@@ -299,26 +299,22 @@ namespace VetDesktop.monitoring.dialogs
 
                 if (email)
                 {
-                    // The bytes come from a temp-file copy, not from this stream.
-                    using (System.IO.MemoryStream stream = new System.IO.MemoryStream())
+                    byte[] bytes = GetActiveWorkbook(excelApp);
+
+                    // The M in the format has no leading zero, so the length of the file name
+                    // varies from month to month.
+                    string url = VetService.Instance.UploadCard(new Refit.ByteArrayPart(bytes, "Monitoring_" + DateTime.Now.ToString("ddMyyyy_HHmmss") + ".xlsx"), VetService.Session.Token).Result;
+
+                    // When the upload returns a null url, nothing is mailed and no message is
+                    // shown.
+                    if (url != null)
                     {
-                        byte[] bytes = GetActiveWorkbook(excelApp);
+                        string subject = "Ветеринарная клиника Лапушка: результаты мониторинга от " + DateUtils.ConvertLongToDateTime(Monitor.Date).ToShortDateString();
+                        string body = Fullname + "<br><br>Высылаем Вам результаты мониторинга стационара.<br>Документ доступен по ссылке в течении месяца: " + url + "<br><br>Подписывайтесь на наши страницы в соц сетях:<br>ВКонтакте: https://vk.example/vetclinic";
 
-                        // The M in the format has no leading zero, so the length of the file name
-                        // varies from month to month.
-                        string url = VetService.Instance.UploadCard(new Refit.ByteArrayPart(bytes, "Monitoring_" + DateTime.Now.ToString("ddMyyyy_HHmmss") + ".xlsx"), VetService.Session.Token).Result;
-
-                        // When the upload returns a null url, nothing is mailed and no message is
-                        // shown.
-                        if (url != null)
-                        {
-                            string subject = "Ветеринарная клиника Лапушка: результаты мониторинга от " + DateUtils.ConvertLongToDateTime(Monitor.Date).ToShortDateString();
-                            string body = Fullname + "<br><br>Высылаем Вам результаты мониторинга стационара.<br>Документ доступен по ссылке в течении месяца: " + url + "<br><br>Подписывайтесь на наши страницы в соц сетях:<br>ВКонтакте: https://vk.example/vetclinic";
-
-                            // Subject and body go into the mailto link without URL encoding. The
-                            // body uses <br> for line breaks.
-                            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(string.Format("mailto:{0}?subject={1}&body={2}", Email, subject, body)) { UseShellExecute = true });
-                        }
+                        // Subject and body go into the mailto link without URL encoding. The
+                        // body uses <br> for line breaks.
+                        System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(string.Format("mailto:{0}?subject={1}&body={2}", Email, subject, body)) { UseShellExecute = true });
                     }
                     excelApp.Quit();
                 }
