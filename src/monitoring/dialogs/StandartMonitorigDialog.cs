@@ -24,9 +24,8 @@ namespace VetDesktop.monitoring.dialogs
             InitializeComponent();
 
             Monitor = monitor;
-            // Throws InvalidCastException if the monitor holds another kind of data. Bindings in
-            // the window target this model.
-            MonitorDataModel = new MonitorDataStandartModel((MonitorDataStandart)monitor.MonitorData);
+            // Bindings in the window target this model.
+            MonitorDataModel = new MonitorDataStandartModel(monitor.MonitorData);
             DataContext = MonitorDataModel;
             Fullname = fullname;
             Kind = kind;
