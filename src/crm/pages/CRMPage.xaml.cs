@@ -592,8 +592,7 @@ namespace VetDesktop.crm.pages
             {
                 return null;
             }
-            Client client = ((CRMTabsViewModel.Item)TabControl.SelectedItem).Client;
-            return client;
+            return ((CRMTabsViewModel.Item)TabControl.SelectedItem).Client;
         }
 
         /// <summary>
