@@ -66,7 +66,7 @@ namespace VetDesktop.scheduler.dialogs
         /// Returns the combo index of Model.Doctor; when that doctor is not in Users, index 0 is
         /// returned, so the first listed user is shown selected.
         /// </summary>
-        private int GetOwnerId()
+        private int GetOwnerIndex()
         {
             int i = 0;
             foreach (User user in Users)
@@ -84,7 +84,7 @@ namespace VetDesktop.scheduler.dialogs
         /// Offsets start at 1 to skip the "no room" entry; for example, the third room in Rooms
         /// maps to index 3. Returns 0 both for a null room and for a room that is no longer free.
         /// </summary>
-        private int GetRoomId()
+        private int GetRoomIndex()
         {
             if (Model.Room == null)
             {
@@ -106,16 +106,16 @@ namespace VetDesktop.scheduler.dialogs
         /// The index is turned into a name and the name back into the user at that index, so two
         /// users with the same Fullname stay apart.
         /// </summary>
-        private User GetUserById(int id)
+        private User GetUserByIndex(int index)
         {
-            if (id < 0)
+            if (index < 0)
             {
                 return null;
             }
-            string name = GetUserNames()[id];
+            string name = GetUserNames()[index];
             foreach (User user in Users)
             {
-                if (user.Fullname.Equals(name) && Users.IndexOf(user) == id)
+                if (user.Fullname.Equals(name) && Users.IndexOf(user) == index)
                 {
                     return user;
                 }
@@ -127,9 +127,9 @@ namespace VetDesktop.scheduler.dialogs
         /// Index 0 resolves to the "no room" label, which matches no room name, so null is returned
         /// and Model.Room is cleared.
         /// </summary>
-        private Room GetRoomById(int id)
+        private Room GetRoomByIndex(int index)
         {
-            string name = GetRoomNames()[id];
+            string name = GetRoomNames()[index];
             foreach (Room room in Rooms)
             {
                 if (room.Name.Equals(name))
@@ -142,13 +142,13 @@ namespace VetDesktop.scheduler.dialogs
 
         private void OnUserChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs args)
         {
-            User user = GetUserById(ComboBoxUsers.SelectedIndex);
+            User user = GetUserByIndex(ComboBoxUsers.SelectedIndex);
             if (user != null)
             {
                 Model.Doctor = user.Id;
                 // Setting SelectedIndex raises SelectionChanged again; the recursion stops because
                 // the index it sets is one the combo already holds.
-                ComboBoxUsers.SelectedIndex = GetOwnerId();
+                ComboBoxUsers.SelectedIndex = GetOwnerIndex();
             }
         }
 
@@ -160,7 +160,7 @@ namespace VetDesktop.scheduler.dialogs
             {
                 return;
             }
-            Model.Room = GetRoomById(ComboBoxRooms.SelectedIndex);
+            Model.Room = GetRoomByIndex(ComboBoxRooms.SelectedIndex);
         }
 
         /// <summary>
@@ -195,13 +195,13 @@ namespace VetDesktop.scheduler.dialogs
                     return;
                 }
                 ComboBoxUsers.ItemsSource = GetUserNames();
-                ComboBoxUsers.SelectedIndex = GetOwnerId();
+                ComboBoxUsers.SelectedIndex = GetOwnerIndex();
 
                 // Rooms is loaded after ComboBoxUsers is filled; a failure here still resets the
                 // whole form through the catch.
                 Rooms = VetService.Instance.SchedulerFreeRoomsListHandler(VetService.Session.Token, DateUtils.ConvertDateTimeToLong(Model.Start), DateUtils.ConvertDateTimeToLong(Model.End)).Result;
                 ComboBoxRooms.ItemsSource = GetRoomNames();
-                ComboBoxRooms.SelectedIndex = GetRoomId();
+                ComboBoxRooms.SelectedIndex = GetRoomIndex();
 
                 // The time inputs are locked so the interval cannot change after free doctors and
                 // rooms were queried for it.
@@ -271,7 +271,7 @@ namespace VetDesktop.scheduler.dialogs
                 else
                 {
                     ComboBoxUsers.ItemsSource = GetUserNames();
-                    ComboBoxUsers.SelectedIndex = GetOwnerId();
+                    ComboBoxUsers.SelectedIndex = GetOwnerIndex();
                 }
             }
             catch (Exception exception)
@@ -295,7 +295,7 @@ namespace VetDesktop.scheduler.dialogs
             else
             {
                 ComboBoxUsers.ItemsSource = GetUserNames();
-                ComboBoxUsers.SelectedIndex = GetOwnerId();
+                ComboBoxUsers.SelectedIndex = GetOwnerIndex();
             }
         }
         /// <summary>
