@@ -49,14 +49,14 @@ namespace VetDesktop.scheduler.dialogs
                     }
                     // A box starts checked only for the doctor passed in; administrators get no
                     // box.
-                    CheckBox button = new CheckBox
+                    CheckBox checkBox = new CheckBox
                     {
                         Content = doctor.FullFullname,
                         Tag = doctor,
                         Margin = new Thickness(5),
                         IsChecked = doctor.Id == CurrentDoctor.Id
                     };
-                    DoctorsPanel.Children.Add(button);
+                    DoctorsPanel.Children.Add(checkBox);
                 }
                 ChooseBtn.IsEnabled = true;
                 ChooseAllBtn.IsEnabled = true;
