@@ -63,11 +63,11 @@ namespace VetDesktop.scheduler.windows
         private void OnEventDoubleClick(object sender, Event schedulerEvent)
         {
             // The dialog gets a one-element list that holds only the user this window shows.
-            var s = new System.Collections.Generic.List<User>();
-            s.Add(User);
+            var doctors = new System.Collections.Generic.List<User>();
+            doctors.Add(User);
             // The cast requires every event in the control to be a SchedulerEvent. Any other type
             // throws InvalidCastException.
-            UpdateEventDialog dialog = new UpdateEventDialog((scheduler.data.SchedulerEvent)schedulerEvent, s);
+            UpdateEventDialog dialog = new UpdateEventDialog((scheduler.data.SchedulerEvent)schedulerEvent, doctors);
             dialog.Owner = Window.GetWindow(this);
             if (dialog.ShowDialog() == true)
             {

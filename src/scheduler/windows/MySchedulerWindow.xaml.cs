@@ -115,10 +115,10 @@ namespace VetDesktop.scheduler.windows
 
         private void OnEventDoubleClick(object sender, Event schedulerEvent)
         {
-            var s = new System.Collections.Generic.List<User>();
+            var doctors = new System.Collections.Generic.List<User>();
             // The dialog gets a one-element list that holds only the logged-in user.
-            s.Add(VetService.User);
-            UpdateEventDialog dialog = new UpdateEventDialog((scheduler.data.SchedulerEvent)schedulerEvent, s);
+            doctors.Add(VetService.User);
+            UpdateEventDialog dialog = new UpdateEventDialog((scheduler.data.SchedulerEvent)schedulerEvent, doctors);
             dialog.Owner = Window.GetWindow(this);
             if (dialog.ShowDialog() == true)
             {
