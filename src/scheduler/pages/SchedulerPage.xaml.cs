@@ -124,7 +124,7 @@ namespace VetDesktop.scheduler.pages
                         {
                             if (load != loads) return;
                             Events = events;
-                            GetEventsByUser(Users[i], SchedulerList[i], NamesPanel.Children[i]);
+                            ShowEventsOfUser(Users[i], SchedulerList[i], NamesPanel.Children[i]);
                         }));
                     }
                 }
@@ -145,20 +145,20 @@ namespace VetDesktop.scheduler.pages
         /// collapsed children, so the names stay above the right columns. The first matching entry
         /// wins.
         /// </summary>
-        private void GetEventsByUser(User user, Scheduler scheduler, UIElement text)
+        private void ShowEventsOfUser(User user, Scheduler scheduler, UIElement nameLabel)
         {
             foreach(UserSchedulerEvents events in Events)
             {
                 if (events.Owner == user.Id)
                 {
                     scheduler.Visibility = Visibility.Visible;
-                    text.Visibility = Visibility.Visible;
+                    nameLabel.Visibility = Visibility.Visible;
                     scheduler.Events = new System.Collections.ObjectModel.ObservableCollection<Event>(events.Events);
                     return;
                 }
             }
             scheduler.Visibility = Visibility.Collapsed;
-            text.Visibility = Visibility.Collapsed;
+            nameLabel.Visibility = Visibility.Collapsed;
         }
 
         private long from()
