@@ -57,8 +57,7 @@ namespace VetDesktop.scheduler.new_scheduler
                 // Set before the request, so a failed load still moves Back, Forward and Refresh
                 // to this date.
                 LastDateTime = dateTime;
-                var today = DateUtils.ConvertDateTimeToLong(dateTime);
-                Statistic = await VetService.Instance.SchedulerStatistic(VetService.Session.Token, today);
+                Statistic = await VetService.Instance.SchedulerStatistic(VetService.Session.Token, DateUtils.ConvertDateTimeToLong(dateTime));
                 dataGrid.ItemsSource = Statistic;
                 // Column 0 is the employee name. Headers are recomputed from the Monday of
                 // dateTime's week, e.g. any day from Wed 10 to Sun 14 gives Mon 8 to Sun 14.
