@@ -177,19 +177,19 @@ namespace VetDesktop.scheduler.models
         /// </summary>
         public static List<string> GetTypes()
         {
-            var l = new List<string>();
-            l.Add("Первичный приём");
-            l.Add("Повторный приём");
-            l.Add("Операция");
-            l.Add("Узи");
-            l.Add("Рентген");
-            l.Add("Анализы");
-            l.Add("Вакцинация");
-            l.Add("Выходной");
-            l.Add("Отпуск");
-            l.Add("Стационар");
-            l.Add("Другое");
-            return l;
+            var types = new List<string>();
+            types.Add("Первичный приём");
+            types.Add("Повторный приём");
+            types.Add("Операция");
+            types.Add("Узи");
+            types.Add("Рентген");
+            types.Add("Анализы");
+            types.Add("Вакцинация");
+            types.Add("Выходной");
+            types.Add("Отпуск");
+            types.Add("Стационар");
+            types.Add("Другое");
+            return types;
         }
 
         public bool IsTimeEnabled
