@@ -12,9 +12,7 @@ using VetDesktop.crm.models;
 using Newtonsoft.Json;
 using Spire.Doc;
 using Microsoft.AppCenter.Analytics;
-using System.Collections.Generic;
 using VetDesktop.files;
-using VetDesktop.crm.dialogs;
 using VetDesktop.scheduler.windows;
 using VetDesktop.scheduler.dialogs;
 using System.Threading;
@@ -592,8 +590,7 @@ namespace VetDesktop.crm.pages
             {
                 return null;
             }
-            Client client = ((CRMTabsViewModel.Item)TabControl.SelectedItem).Client;
-            return client;
+            return ((CRMTabsViewModel.Item)TabControl.SelectedItem).Client;
         }
 
         /// <summary>
