@@ -38,14 +38,14 @@ namespace VetDesktop.crm.dialogs
         {
             // Any non-string or null selection falls through to an empty breed list, so a stale
             // breed list never stays shown.
-            var model = (sender as ComboBox).SelectedItem as string;
-            if (model != null)
+            var kind = (sender as ComboBox).SelectedItem as string;
+            if (kind != null)
             {
-                if (model.Equals(mCat))
+                if (kind.Equals(mCat))
                 {
                     BreedComboBox.ItemsSource = BreedUtils.GetCatBreeds();
                 }
-                else if (model.Equals(mDog))
+                else if (kind.Equals(mDog))
                 {
                     BreedComboBox.ItemsSource = BreedUtils.GetDogBreeds();
                 }

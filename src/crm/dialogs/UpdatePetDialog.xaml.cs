@@ -44,14 +44,14 @@ namespace VetDesktop.crm.dialogs
         {
             // A selection that is not a known kind, or is null, clears the breed list instead of
             // leaving the previous one.
-            var model = (sender as ComboBox).SelectedItem as string;
-            if (model != null)
+            var kind = (sender as ComboBox).SelectedItem as string;
+            if (kind != null)
             {
-                if (model.Equals(mCat))
+                if (kind.Equals(mCat))
                 {
                     BreedComboBox.ItemsSource = BreedUtils.GetCatBreeds();
                 }
-                else if (model.Equals(mDog))
+                else if (kind.Equals(mDog))
                 {
                     BreedComboBox.ItemsSource = BreedUtils.GetDogBreeds();
                 }
