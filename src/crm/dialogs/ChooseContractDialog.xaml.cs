@@ -15,13 +15,13 @@ namespace VetDesktop.crm.dialogs
         /// <summary>
         /// Yes returns true from ShowDialog and No returns false.
         /// </summary>
-        private void BtnDialogYesClickAsync(object sender, RoutedEventArgs e)
+        private void BtnDialogYesClick(object sender, RoutedEventArgs e)
         {
             DialogResult = true;
             Close();
         }
 
-        private void BtnDialogNoClickAsync(object sender, RoutedEventArgs e)
+        private void BtnDialogNoClick(object sender, RoutedEventArgs e)
         {
             DialogResult = false;
             Close();
