@@ -69,13 +69,13 @@ namespace VetDesktop.crm.dialogs
                         fileArray.Add(new ByteArrayPart(data, Path.GetFileName(filename), null));
                     }
 
-                    List<VetFile> value = VetService.Instance.UploadFiles(fileArray, Label, VetService.Session.Token).Result;
+                    List<VetFile> uploaded = VetService.Instance.UploadFiles(fileArray, Label, VetService.Session.Token).Result;
 
                     // Newly uploaded files are listed first, followed by the existing ones.
                     // ItemsSource is reassigned because a List<T> does not notify the view of
                     // changes.
-                    value.AddRange(Files);
-                    Files = value;
+                    uploaded.AddRange(Files);
+                    Files = uploaded;
                     ListViewFiles.ItemsSource = Files;
                 }
             }
