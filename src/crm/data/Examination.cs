@@ -63,7 +63,7 @@ namespace VetDesktop.crm.data
             get
             {
                 DateTime dateTime = new DateTime(1970, 1, 1, 0, 0, 0, 0, System.DateTimeKind.Utc);
-                dateTime = dateTime.AddMilliseconds((double)CreatedAt);
+                dateTime = dateTime.AddMilliseconds(CreatedAt);
                 return dateTime.ToLocalTime();
             }
         }

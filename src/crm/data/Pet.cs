@@ -146,7 +146,7 @@ namespace VetDesktop.crm.data
                 // Birthday is Unix epoch milliseconds in UTC, so 86400000 gives 2 January 1970.
                 // The value stays UTC here, not local.
                 DateTime dateTime = new DateTime(1970, 1, 1, 0, 0, 0, 0, System.DateTimeKind.Utc);
-                dateTime = dateTime.AddMilliseconds((double)Birthday);
+                dateTime = dateTime.AddMilliseconds(Birthday);
                 return dateTime;
             }
         }

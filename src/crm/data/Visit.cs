@@ -150,7 +150,7 @@ namespace VetDesktop.crm.data
                 // Unlike Pet.BirthdayDateTime, this is converted to local time for display,
                 // despite the Str in its name.
                 DateTime dateTime = new DateTime(1970, 1, 1, 0, 0, 0, 0, System.DateTimeKind.Utc);
-                dateTime = dateTime.AddMilliseconds((double)CreatedAt);
+                dateTime = dateTime.AddMilliseconds(CreatedAt);
                 return dateTime.ToLocalTime();
             }
         }
