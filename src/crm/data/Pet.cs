@@ -210,11 +210,11 @@ namespace VetDesktop.crm.data
                 // The setter rebuilds Birthday from today minus the given years and the current
                 // AgeMonth, so months survive a change of years. Today here is local midnight,
                 // while the epoch is UTC, so the stored value is offset by the local UTC offset.
-                DateTime Minus = DateTime.Today;
-                Minus = Minus.AddYears(- value);
-                Minus = Minus.AddMonths(- AgeMonth);
+                DateTime birthDate = DateTime.Today;
+                birthDate = birthDate.AddYears(- value);
+                birthDate = birthDate.AddMonths(- AgeMonth);
                 DateTime dateTime = new DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
-                Birthday = (long)(Minus - dateTime).TotalMilliseconds;
+                Birthday = (long)(birthDate - dateTime).TotalMilliseconds;
             }
         }
         public int AgeMonth
@@ -242,11 +242,11 @@ namespace VetDesktop.crm.data
             {
                 // This mirrors the AgeYear setter: it keeps the current AgeYear and replaces only
                 // the month part.
-                DateTime Minus = DateTime.Today;
-                Minus = Minus.AddMonths(- value);
-                Minus = Minus.AddYears(- AgeYear);
+                DateTime birthDate = DateTime.Today;
+                birthDate = birthDate.AddMonths(- value);
+                birthDate = birthDate.AddYears(- AgeYear);
                 DateTime dateTime = new DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
-                Birthday = (long)(Minus - dateTime).TotalMilliseconds;
+                Birthday = (long)(birthDate - dateTime).TotalMilliseconds;
             }
         }
 
