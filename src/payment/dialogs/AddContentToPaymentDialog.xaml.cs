@@ -31,7 +31,7 @@ namespace VetDesktop.payment.dialogs
         /// Combo text captured on the UI thread, so the worker thread reads this value instead of
         /// touching the control.
         /// </summary>
-        private string Q { get; set; }
+        private string SearchText { get; set; }
 
         public AddContentToPaymentDialog()
         {
@@ -163,7 +163,7 @@ namespace VetDesktop.payment.dialogs
 
         private void KeyUp(object sender, KeyEventArgs e)
         {
-            Q = ContentsComboBox.Text;
+            SearchText = ContentsComboBox.Text;
             // Each key release starts a new load filtered by the current text.
             Thread thread = new Thread(() => LoadStorageContentsWorker());
             thread.Start();
@@ -178,16 +178,16 @@ namespace VetDesktop.payment.dialogs
         {
             // A load whose text or source is no longer the current one is dropped, so a slower,
             // older answer never replaces a newer list.
-            string q = Q;
+            string searchText = SearchText;
             try
             {
                 if (IsFromStorage)
                 {
-                    var contents = VetService.Instance.GetStorage(VetService.Session.Token, q).Result;
+                    var contents = VetService.Instance.GetStorage(VetService.Session.Token, searchText).Result;
                     this.Dispatcher.Invoke(new Action(
                         () =>
                         {
-                            if (q != Q || !IsFromStorage) return;
+                            if (searchText != SearchText || !IsFromStorage) return;
                             StorageContents = contents;
                             ContentsComboBox.ItemsSource = StorageContents;
                             ContentsComboBox.IsDropDownOpen = true;
@@ -197,11 +197,11 @@ namespace VetDesktop.payment.dialogs
                 }
                 else
                 {
-                    var contents = VetService.Instance.GetStorageTurnover(VetService.Session.Token, q).Result;
+                    var contents = VetService.Instance.GetStorageTurnover(VetService.Session.Token, searchText).Result;
                     this.Dispatcher.Invoke(new Action(
                         () =>
                         {
-                            if (q != Q || IsFromStorage) return;
+                            if (searchText != SearchText || IsFromStorage) return;
                             TurnoverContents = contents;
                             ContentsComboBox.ItemsSource = TurnoverContents;
                             ContentsComboBox.IsDropDownOpen = true;
