@@ -42,14 +42,12 @@ namespace VetDesktop.service.dialogs {
 		/// selected and replaced by "5" gives 5.
 		/// </summary>
 		private void DiscountValidationTextBox(object sender, TextCompositionEventArgs e) {
-			bool r;
 			string text = DiscountTextBox.Text.Remove(DiscountTextBox.SelectionStart, DiscountTextBox.SelectionLength).Insert(DiscountTextBox.SelectionStart, e.Text);
 			if (int.TryParse(text, out int n) && n >= 0 && n <= 100) {
-				r = false;
+				e.Handled = false;
 			} else {
-				r = true;
+				e.Handled = true;
 			}
-			e.Handled = r;
 		}
 
 		private async void BtnDialogOkClickAsync(object sender, RoutedEventArgs e) {
@@ -66,7 +64,6 @@ namespace VetDesktop.service.dialogs {
 					// A non-null reply counts as success; the main window row at Position is
 					// replaced with the locally edited service.
 					if (result != null) {
-						Service newService = result;
 						((MainWindow)Owner).UpdateService(Model.GetService(), Position);
 					} else {
 						MessageBox.Show("Ошибка запроса к серверу.");
@@ -85,7 +82,6 @@ namespace VetDesktop.service.dialogs {
 				try {
 					var result = await VetService.Instance.ServiceUpdate(VetService.Session.Token, Model.GetService());
 					if (result != null) {
-						Service newService = result;
 						((MainWindow)Owner).UpdateService(Model.GetService(), Position);
 					} else {
 						MessageBox.Show("Ошибка запроса к серверу.");
