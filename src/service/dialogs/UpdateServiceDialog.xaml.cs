@@ -43,7 +43,7 @@ namespace VetDesktop.service.dialogs {
 		/// </summary>
 		private void DiscountValidationTextBox(object sender, TextCompositionEventArgs e) {
 			string text = DiscountTextBox.Text.Remove(DiscountTextBox.SelectionStart, DiscountTextBox.SelectionLength).Insert(DiscountTextBox.SelectionStart, e.Text);
-			if (int.TryParse(text, out int n) && n >= 0 && n <= 100) {
+			if (int.TryParse(text, out int discount) && discount >= 0 && discount <= 100) {
 				e.Handled = false;
 			} else {
 				e.Handled = true;

@@ -194,11 +194,11 @@ namespace VetDesktop.service.pages {
         private void OnTextChanged(object sender, TextChangedEventArgs e) {
             try {
                 Services = new ObservableCollection<Service>();
-                var s = SearchTextBox.Text.ToLower();
+                var searchText = SearchTextBox.Text.ToLower();
 
 
                 foreach(var item in SwapServices) {
-                    if(item.Title.ToLower().Contains(s)) {
+                    if(item.Title.ToLower().Contains(searchText)) {
                         Services.Add(item);
                     }
                 }
@@ -218,10 +218,10 @@ namespace VetDesktop.service.pages {
             }
             // A copy of the current view is sorted, so any active search filter is kept.
             List<Service> list = new List<Service>(Services);
-            var attr = header.Column.Header.ToString();
+            var headerText = header.Column.Header.ToString();
             // The case labels must match the GridView column headers exactly, and clicks on any
             // other header are ignored.
-            switch(attr) {
+            switch(headerText) {
                 case "#":
                     var _ById = new ComparerById();
                     list.Sort(_ById);
