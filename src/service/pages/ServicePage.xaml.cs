@@ -223,24 +223,19 @@ namespace VetDesktop.service.pages {
             // other header are ignored.
             switch(headerText) {
                 case "#":
-                    var _ById = new ComparerById();
-                    list.Sort(_ById);
+                    list.Sort(new ComparerById());
                     break;
                 case "Наименование":
-                    var _ByTile = new ComparerByTitle();
-                    list.Sort(_ByTile);
+                    list.Sort(new ComparerByTitle());
                     break;
                 case "Цена":
-                    var _ByPrice = new ComparerByPrice();
-                    list.Sort(_ByPrice);
+                    list.Sort(new ComparerByPrice());
                     break;
                 case "Скидка":
-                    var _ByDiscoun = new ComparerByDiscount();
-                    list.Sort(_ByDiscoun);
+                    list.Sort(new ComparerByDiscount());
                     break;
                 case "Стоимость":
-                    var _ByCost = new ComparerByCost();
-                    list.Sort(_ByCost);
+                    list.Sort(new ComparerByCost());
                     break;
                 default:
                     return;
