@@ -162,9 +162,9 @@ public partial class StoragePage
     /// </summary>
     private int GetStorageContentIndexById(int id)
     {
-        foreach (var h in SwapStorage)
+        foreach (var content in SwapStorage)
         {
-            if (h.Id == id) return SwapStorage.IndexOf(h);
+            if (content.Id == id) return SwapStorage.IndexOf(content);
         }
 
         return -1;
@@ -201,9 +201,9 @@ public partial class StoragePage
     private void OnAddToStorageContextMenuClick(object sender,
         RoutedEventArgs e)
     {
-        if (ListViewContent.SelectedItem is not StorageContent h) return;
+        if (ListViewContent.SelectedItem is not StorageContent content) return;
 
-        var dialog = new ContentAddDialog(h)
+        var dialog = new ContentAddDialog(content)
         {
             Owner = Window.GetWindow(this)
         };
@@ -212,7 +212,7 @@ public partial class StoragePage
         // Replaces the item in place so that the list shows the updated item at the same position.
         // The change is made only in Storage, which may be a filtered or sorted copy. When Storage
         // is a copy, SwapStorage still holds the old object.
-        var index = Storage.IndexOf(h);
+        var index = Storage.IndexOf(content);
         Storage.RemoveAt(index);
         Storage.Insert(index, dialog.StorageContent);
     }
@@ -220,9 +220,9 @@ public partial class StoragePage
     private void OnNameUpdateContextMenuClick(object sender,
         RoutedEventArgs e)
     {
-        if (ListViewContent.SelectedItem is not StorageContent h) return;
+        if (ListViewContent.SelectedItem is not StorageContent content) return;
 
-        var dialog = new ChangeContentNameDialog(h)
+        var dialog = new ChangeContentNameDialog(content)
         {
             Owner = Window.GetWindow(this)
         };
@@ -232,9 +232,9 @@ public partial class StoragePage
     private void OnPriceUpdateContextMenuClick(object sender,
         RoutedEventArgs e)
     {
-        if (ListViewContent.SelectedItem is not StorageContent h) return;
+        if (ListViewContent.SelectedItem is not StorageContent content) return;
 
-        var dialog = new ChangeContentPriceDialog(h)
+        var dialog = new ChangeContentPriceDialog(content)
         {
             Owner = Window.GetWindow(this)
         };
@@ -244,9 +244,9 @@ public partial class StoragePage
     private void OnContentAuditContextMenuClick(object sender,
         RoutedEventArgs e)
     {
-        if (ListViewContent.SelectedItem is not StorageContent h) return;
+        if (ListViewContent.SelectedItem is not StorageContent content) return;
 
-        var dialog = new ContentAuditDialog(h)
+        var dialog = new ContentAuditDialog(content)
         {
             Owner = Window.GetWindow(this)
         };
@@ -256,9 +256,9 @@ public partial class StoragePage
     private void OnTurnoverContentAuditContextMenuClick(object sender,
         RoutedEventArgs e)
     {
-        if (ListViewContent.SelectedItem is not StorageContent h) return;
+        if (ListViewContent.SelectedItem is not StorageContent content) return;
 
-        var dialog = new TurnoverContentAuditDialog(h)
+        var dialog = new TurnoverContentAuditDialog(content)
         {
             Owner = Window.GetWindow(this)
         };
@@ -268,10 +268,10 @@ public partial class StoragePage
     private async void OnContentDeleteContextMenuClick(object sender,
         RoutedEventArgs e)
     {
-        if (ListViewContent.SelectedItem is not StorageContent h) return;
+        if (ListViewContent.SelectedItem is not StorageContent content) return;
 
         // Only the Yes answer deletes. No and Cancel both do nothing.
-        var result = MessageBox.Show($"Вы уверены, что хотите удалить товар?\n{h.Name}", "Удаление товара",
+        var result = MessageBox.Show($"Вы уверены, что хотите удалить товар?\n{content.Name}", "Удаление товара",
             MessageBoxButton.YesNoCancel);
         if (result != MessageBoxResult.Yes) return;
 
@@ -279,9 +279,9 @@ public partial class StoragePage
         // from the full one, so a search does not bring it back. A failed request leaves both.
         try
         {
-            await VetService.Instance.StorageDelete(VetService.Session.Token, h.Barcode);
-            Storage.Remove(h);
-            SwapStorage.Remove(h);
+            await VetService.Instance.StorageDelete(VetService.Session.Token, content.Barcode);
+            Storage.Remove(content);
+            SwapStorage.Remove(content);
         }
         catch (Exception exception)
         {
@@ -297,10 +297,10 @@ public partial class StoragePage
         if (IsStorageInfoMode())
         {
             StorageInfo = new ObservableCollection<StorageInfo>();
-            var options = SearchTextBox.Text.ToLower();
+            var searchText = SearchTextBox.Text.ToLower();
             // SwapStorageInfo is set only after a period has been loaded. This branch relies on
             // that being true whenever the period view is visible.
-            foreach (var item in SwapStorageInfo.Where(item => item.Name.ToLower().Contains(options)))
+            foreach (var item in SwapStorageInfo.Where(item => item.Name.ToLower().Contains(searchText)))
             {
                 StorageInfo.Add(item);
             }
@@ -310,8 +310,8 @@ public partial class StoragePage
         else
         {
             Storage = new ObservableCollection<StorageContent>();
-            var options = SearchTextBox.Text.ToLower();
-            foreach (var item in SwapStorage.Where(item => item.Name.ToLower().Contains(options)))
+            var searchText = SearchTextBox.Text.ToLower();
+            foreach (var item in SwapStorage.Where(item => item.Name.ToLower().Contains(searchText)))
             {
                 Storage.Add(item);
             }
