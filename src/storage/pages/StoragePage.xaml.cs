@@ -334,13 +334,11 @@ public partial class StoragePage
             switch (header)
             {
                 case "#":
-                    var comparerById = new InfoComparerById();
-                    list.Sort(comparerById);
+                    list.Sort(new InfoComparerById());
                     break;
 
                 case "Наименование":
-                    var comparerByName = new InfoComparerByName();
-                    list.Sort(comparerByName);
+                    list.Sort(new InfoComparerByName());
                     break;
 
                 default: return;
@@ -366,28 +364,23 @@ public partial class StoragePage
             switch (header)
             {
                 case "#":
-                    var comparerById = new ComparerById();
-                    list.Sort(comparerById);
+                    list.Sort(new ComparerById());
                     break;
 
                 case "Наименование":
-                    var comparerByName = new ComparerByName();
-                    list.Sort(comparerByName);
+                    list.Sort(new ComparerByName());
                     break;
 
                 case "На складе":
-                    var comparerByTotal = new ComparerByTotal();
-                    list.Sort(comparerByTotal);
+                    list.Sort(new ComparerByTotal());
                     break;
 
                 case "В обороте":
-                    var comparerByTurnoverTotal = new ComparerByTurnoverTotal();
-                    list.Sort(comparerByTurnoverTotal);
+                    list.Sort(new ComparerByTurnoverTotal());
                     break;
 
                 case "Стоимость":
-                    var comparerByPrice = new ComparerByPrice();
-                    list.Sort(comparerByPrice);
+                    list.Sort(new ComparerByPrice());
                     break;
 
                 default: return;
