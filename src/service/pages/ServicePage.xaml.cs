@@ -194,11 +194,11 @@ namespace VetDesktop.service.pages {
         private void OnTextChanged(object sender, TextChangedEventArgs e) {
             try {
                 Services = new ObservableCollection<Service>();
-                var s = SearchTextBox.Text.ToLower();
+                var searchText = SearchTextBox.Text.ToLower();
 
 
                 foreach(var item in SwapServices) {
-                    if(item.Title.ToLower().Contains(s)) {
+                    if(item.Title.ToLower().Contains(searchText)) {
                         Services.Add(item);
                     }
                 }
@@ -218,29 +218,24 @@ namespace VetDesktop.service.pages {
             }
             // A copy of the current view is sorted, so any active search filter is kept.
             List<Service> list = new List<Service>(Services);
-            var attr = header.Column.Header.ToString();
+            var headerText = header.Column.Header.ToString();
             // The case labels must match the GridView column headers exactly, and clicks on any
             // other header are ignored.
-            switch(attr) {
+            switch(headerText) {
                 case "#":
-                    var _ById = new ComparerById();
-                    list.Sort(_ById);
+                    list.Sort(new ComparerById());
                     break;
                 case "Наименование":
-                    var _ByTile = new ComparerByTitle();
-                    list.Sort(_ByTile);
+                    list.Sort(new ComparerByTitle());
                     break;
                 case "Цена":
-                    var _ByPrice = new ComparerByPrice();
-                    list.Sort(_ByPrice);
+                    list.Sort(new ComparerByPrice());
                     break;
                 case "Скидка":
-                    var _ByDiscoun = new ComparerByDiscount();
-                    list.Sort(_ByDiscoun);
+                    list.Sort(new ComparerByDiscount());
                     break;
                 case "Стоимость":
-                    var _ByCost = new ComparerByCost();
-                    list.Sort(_ByCost);
+                    list.Sort(new ComparerByCost());
                     break;
                 default:
                     return;
