@@ -59,8 +59,7 @@ public partial class AuthPage : Page
                     // is sent back through the Dispatcher.
                     this.Dispatcher.Invoke(new Action(() =>
                     {
-                        MainWindow wnd = new MainWindow();
-                        wnd.Show();
+                        new MainWindow().Show();
                         Window.GetWindow(this).Close();
                     }));
                 }

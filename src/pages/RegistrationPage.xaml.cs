@@ -78,8 +78,7 @@ public partial class RegistrationPage : Page
                         {
                             // The main window is shown before this one closes, so the application
                             // keeps running under the default shutdown mode.
-                            MainWindow wnd = new MainWindow();
-                            wnd.Show();
+                            new MainWindow().Show();
                             Window.GetWindow(this).Close();
                         }));
                     }

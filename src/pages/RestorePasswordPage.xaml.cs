@@ -84,8 +84,7 @@ public partial class RestorePasswordPage : Page
                 VetService.Session = session;
                 this.Dispatcher.Invoke(new Action(() =>
                 {
-                    MainWindow wnd = new MainWindow();
-                    wnd.Show();
+                    new MainWindow().Show();
                     Window.GetWindow(this).Close();
                 }));
             }
