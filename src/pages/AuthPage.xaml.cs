@@ -22,8 +22,7 @@ public partial class AuthPage : Page
         EnterBtn.IsEnabled = false;
         // EnterBtn stays disabled until an error path re-enables it; on success this window closes
         // instead.
-        var thread = new Thread(StartWorker){IsBackground = true};
-        thread.Start();
+        new Thread(StartWorker){IsBackground = true}.Start();
     }
     
     private async void StartWorker(object state)

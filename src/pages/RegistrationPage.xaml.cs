@@ -23,8 +23,7 @@ public partial class RegistrationPage : Page
         RegBtn.IsEnabled = false;
         // Runs off the UI thread. The button stays disabled so a second click cannot start a
         // parallel request; only the error paths re-enable it.
-        var thread = new Thread(StartWorker){IsBackground = true};
-        thread.Start();
+        new Thread(StartWorker){IsBackground = true}.Start();
     }
     
     private async void StartWorker(object state)
