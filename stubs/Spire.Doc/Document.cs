@@ -64,10 +64,10 @@ namespace Spire.Doc
                 foreach (var text in texts)
                 {
                     int length = text.Text.Length;
-                    int a = Math.Max(at, start) - start, b = Math.Min(end, start + length) - start;
-                    if (a < b)
+                    int cutFrom = Math.Max(at, start) - start, cutTo = Math.Min(end, start + length) - start;
+                    if (cutFrom < cutTo)
                     {
-                        text.Text = text.Text[..a] + (first ? value : "") + text.Text[b..];
+                        text.Text = text.Text[..cutFrom] + (first ? value : "") + text.Text[cutTo..];
                         text.Space = SpaceProcessingModeValues.Preserve;
                         first = false;
                     }
