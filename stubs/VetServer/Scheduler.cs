@@ -27,9 +27,9 @@ public static class Scheduler
         {
             lock (db.Lock)
             {
-                int i = db.Events.FindIndex(e => (long)e["id"] == (long)ev["id"]);
-                if (i < 0) return Results.NotFound();
-                db.Events[i] = ev;
+                int index = db.Events.FindIndex(e => (long)e["id"] == (long)ev["id"]);
+                if (index < 0) return Results.NotFound();
+                db.Events[index] = ev;
                 return Results.Json(ev);
             }
         });
