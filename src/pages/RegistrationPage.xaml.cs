@@ -23,8 +23,7 @@ public partial class RegistrationPage : Page
         RegBtn.IsEnabled = false;
         // Runs off the UI thread. The button stays disabled so a second click cannot start a
         // parallel request; only the error paths re-enable it.
-        var thread = new Thread(StartWorker){IsBackground = true};
-        thread.Start();
+        new Thread(StartWorker){IsBackground = true}.Start();
     }
     
     private async void StartWorker(object state)
@@ -78,8 +77,7 @@ public partial class RegistrationPage : Page
                         {
                             // The main window is shown before this one closes, so the application
                             // keeps running under the default shutdown mode.
-                            MainWindow wnd = new MainWindow();
-                            wnd.Show();
+                            new MainWindow().Show();
                             Window.GetWindow(this).Close();
                         }));
                     }
