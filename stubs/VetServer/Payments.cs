@@ -26,12 +26,12 @@ public static class Payments
 
         api.MapGet("/payment/list/client", (long clientId) =>
         {
-            lock (db.Lock) return Results.Json(db.Payments.Where(p => N<long>(p["client_id"]) == clientId).OrderByDescending(p => N<long>(p["id"])).Select(p => p.DeepClone()).ToList());
+            lock (db.Lock) return Results.Json(db.Payments.Where(p => Number<long>(p["client_id"]) == clientId).OrderByDescending(p => Number<long>(p["id"])).Select(p => p.DeepClone()).ToList());
         });
 
         api.MapGet("/payment/service/add", (long id, long serviceId, int count) => Change(db, id, payment =>
         {
-            var service = db.Services.FirstOrDefault(s => N<long>(s["id"]) == serviceId);
+            var service = db.Services.FirstOrDefault(s => Number<long>(s["id"]) == serviceId);
             if (service == null || count < 1) return false;
             var line = Line(payment, "services", "id", serviceId.ToString());
             if (line == null)
@@ -39,11 +39,11 @@ public static class Payments
                 line = new JsonObject
                 {
                     ["id"] = serviceId, ["title"] = service["title"]?.DeepClone(), ["description"] = service["description"]?.DeepClone(),
-                    ["price"] = N<int>(service["price"]), ["discount"] = N<int>(service["discount"]), ["extra_charge"] = N<int>(service["extra_charge"]), ["total"] = 0
+                    ["price"] = Number<int>(service["price"]), ["discount"] = Number<int>(service["discount"]), ["extra_charge"] = Number<int>(service["extra_charge"]), ["total"] = 0
                 };
                 ((JsonArray)payment["services"]).Add(line);
             }
-            line["total"] = N<int>(line["total"]) + count;
+            line["total"] = Number<int>(line["total"]) + count;
             return true;
         }));
 
@@ -51,8 +51,8 @@ public static class Payments
         {
             var line = Line(payment, "services", "id", serviceId.ToString());
             if (line == null || count < 1) return false;
-            line["total"] = N<int>(line["total"]) - count;
-            if (N<int>(line["total"]) <= 0) ((JsonArray)payment["services"]).Remove(line);
+            line["total"] = Number<int>(line["total"]) - count;
+            if (Number<int>(line["total"]) <= 0) ((JsonArray)payment["services"]).Remove(line);
             return true;
         }));
 
@@ -61,20 +61,20 @@ public static class Payments
         api.MapGet("/payment/content/add", (HttpContext context, long id, string barcode, float count, bool storage) => Change(db, id, payment =>
         {
             var item = Storage.Find(storage ? db.Storage : db.Turnover, barcode);
-            if (item == null || count <= 0 || count > N<float>(item["total"])) return false;
+            if (item == null || count <= 0 || count > Number<float>(item["total"])) return false;
             Take(db, context, item, count);
             var line = Line(payment, "contents", "barcode", barcode);
             if (line == null)
             {
                 line = new JsonObject
                 {
-                    ["id"] = N<long>(item["id"]), ["name"] = item["name"]?.DeepClone(), ["barcode"] = barcode,
-                    ["price"] = N<int>(item["price"]), ["discount"] = N<int>(item["discount"]), ["total"] = 0f, ["from_storage"] = 0f
+                    ["id"] = Number<long>(item["id"]), ["name"] = item["name"]?.DeepClone(), ["barcode"] = barcode,
+                    ["price"] = Number<int>(item["price"]), ["discount"] = Number<int>(item["discount"]), ["total"] = 0f, ["from_storage"] = 0f
                 };
                 ((JsonArray)payment["contents"]).Add(line);
             }
-            line["total"] = N<float>(line["total"]) + count;
-            if (storage) line["from_storage"] = N<float>(line["from_storage"]) + count;
+            line["total"] = Number<float>(line["total"]) + count;
+            if (storage) line["from_storage"] = Number<float>(line["from_storage"]) + count;
             return true;
         }));
 
@@ -82,13 +82,13 @@ public static class Payments
         {
             var line = Line(payment, "contents", "barcode", barcode);
             if (line == null || count <= 0) return false;
-            float removed = Math.Min(count, N<float>(line["total"]));
-            float toStorage = Math.Min(removed, N<float>(line["from_storage"]));
+            float removed = Math.Min(count, Number<float>(line["total"]));
+            float toStorage = Math.Min(removed, Number<float>(line["from_storage"]));
             Take(db, context, Storage.Find(db.Storage, barcode), -toStorage);
             Take(db, context, Storage.Find(db.Turnover, barcode), toStorage - removed);
-            line["from_storage"] = N<float>(line["from_storage"]) - toStorage;
-            line["total"] = N<float>(line["total"]) - removed;
-            if (N<float>(line["total"]) <= 0) ((JsonArray)payment["contents"]).Remove(line);
+            line["from_storage"] = Number<float>(line["from_storage"]) - toStorage;
+            line["total"] = Number<float>(line["total"]) - removed;
+            if (Number<float>(line["total"]) <= 0) ((JsonArray)payment["contents"]).Remove(line);
             return true;
         }));
 
@@ -105,18 +105,18 @@ public static class Payments
         // the sum of the lines.
         api.MapGet("/payment/pay", (long id, bool cash, int money) => Change(db, id, payment =>
         {
-            int paid = N<int>(payment["paid"]) + money;
+            int paid = Number<int>(payment["paid"]) + money;
             if (money == 0 || paid < 0 || paid > Sum(payment)) return false;
             payment["paid"] = paid;
             string kind = cash ? "paid_cash" : "paid_card";
-            payment[kind] = N<int>(payment[kind]) + money;
+            payment[kind] = Number<int>(payment[kind]) + money;
             return true;
         }));
 
         // Only a payment paid in full is closed.
         api.MapGet("/payment/close", (long id) => Change(db, id, payment =>
         {
-            if (N<int>(payment["paid"]) != Sum(payment)) return false;
+            if (Number<int>(payment["paid"]) != Sum(payment)) return false;
             payment["closed"] = true;
             return true;
         }));
@@ -139,15 +139,15 @@ public static class Payments
                 var contents = (JsonArray)source["contents"].DeepClone();
                 foreach (var line in contents)
                 {
-                    float fromStorage = N<float>(line["from_storage"]), total = N<float>(line["total"]);
-                    if (fromStorage > N<float>(Storage.Find(db.Storage, (string)line["barcode"])?["total"])
-                        || total - fromStorage > N<float>(Storage.Find(db.Turnover, (string)line["barcode"])?["total"]))
+                    float fromStorage = Number<float>(line["from_storage"]), total = Number<float>(line["total"]);
+                    if (fromStorage > Number<float>(Storage.Find(db.Storage, (string)line["barcode"])?["total"])
+                        || total - fromStorage > Number<float>(Storage.Find(db.Turnover, (string)line["barcode"])?["total"]))
                         return Results.BadRequest();
                 }
                 foreach (var line in contents)
                 {
-                    Take(db, context, Storage.Find(db.Storage, (string)line["barcode"]), N<float>(line["from_storage"]));
-                    Take(db, context, Storage.Find(db.Turnover, (string)line["barcode"]), N<float>(line["total"]) - N<float>(line["from_storage"]));
+                    Take(db, context, Storage.Find(db.Storage, (string)line["barcode"]), Number<float>(line["from_storage"]));
+                    Take(db, context, Storage.Find(db.Turnover, (string)line["barcode"]), Number<float>(line["total"]) - Number<float>(line["from_storage"]));
                 }
                 var payment = Create(db, context, clientId, petId);
                 payment["services"] = source["services"].DeepClone();
@@ -170,7 +170,7 @@ public static class Payments
 
     private static JsonObject Find(Db db, long id)
     {
-        return db.Payments.FirstOrDefault(p => N<long>(p["id"]) == id);
+        return db.Payments.FirstOrDefault(p => Number<long>(p["id"]) == id);
     }
 
     private static IResult Answer(JsonObject payment)
@@ -209,7 +209,7 @@ public static class Payments
     private static void Take(Db db, HttpContext context, JsonObject item, float count)
     {
         if (item == null || count == 0) return;
-        item["total"] = N<float>(item["total"]) - count;
+        item["total"] = Number<float>(item["total"]) - count;
         item["updated_at"] = Db.Now();
         if (db.Storage.Contains(item))
             Storage.Event(db, item, count > 0 ? Storage.Taken : Storage.Added, Math.Abs(count), (long)context.Items["owner"]);
@@ -221,21 +221,21 @@ public static class Payments
         int sum = 0;
         foreach (var line in (JsonArray)payment["services"])
         {
-            int price = N<int>(line["price"]);
-            int cost = price - (int)Math.Ceiling(price / 100.0 * N<int>(line["discount"])) + (int)Math.Ceiling(price / 100.0 * N<int>(line["extra_charge"]));
-            sum += cost * N<int>(line["total"]);
+            int price = Number<int>(line["price"]);
+            int cost = price - (int)Math.Ceiling(price / 100.0 * Number<int>(line["discount"])) + (int)Math.Ceiling(price / 100.0 * Number<int>(line["extra_charge"]));
+            sum += cost * Number<int>(line["total"]);
         }
         foreach (var line in (JsonArray)payment["contents"])
         {
-            int price = N<int>(line["price"]), discount = N<int>(line["discount"]);
+            int price = Number<int>(line["price"]), discount = Number<int>(line["discount"]);
             int cost = discount != 0 ? (int)Math.Ceiling((double)price / 100 * (100 - discount)) : price;
-            sum += (int)(cost * N<float>(line["total"]));
+            sum += (int)(cost * Number<float>(line["total"]));
         }
         return sum;
     }
 
     /// <summary>A number of a record, however it was stored; a missing one is 0.</summary>
-    private static T N<T>(JsonNode node)
+    private static T Number<T>(JsonNode node)
     {
         return node == null ? default : node.Deserialize<T>();
     }
