@@ -27,7 +27,7 @@ namespace VetDesktop.dialogs
 
         public CalendarDialog(List<DateTime> markedDays) : this()
         {
-            // A day button's DataContext is its date, so one trigger a marked day colours it.
+            // A day button's DataContext is its date, so one trigger per marked day colours it.
             var style = new Style(typeof(CalendarDayButton));
             foreach (DateTime day in markedDays)
             {
